@@ -988,7 +988,7 @@ public class UiIAP : UiInterface
 	{
 		Destroy(UiTitle.mGenericDB);
 		SetDisabled(false);
-		SetExclusive(this);
+		SetExclusive(this, GameSettings.pInstance._MaskTexture);
 	}		
 
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using miniJSON;
 
 public class UiLessonScroll : UiScrollMenu
 {

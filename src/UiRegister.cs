@@ -300,7 +300,7 @@ public class UiRegister : UiInterface
 		else
 		{
 			RegistrationResult result = (RegistrationResult)inObject;
-			if (result.Status == MembershipUserStatus.SUCCESS)
+			if (result.Status == MembershipUserStatus.Success)
 			{
 				AnalyticAgent.LogEvent("Register Parent Successful" );
 				UtDebug.LogError("@@@@@@@@@ Parent Registration Completer Successfully !!!");
@@ -389,7 +389,7 @@ public class UiRegister : UiInterface
 		if(LoginManager.pInstance.pParentInfo != null)
 		{
 			UtDebug.LogWarning("******  LoginParent status = " + LoginManager.pInstance.pParentInfo.LoginStatus );
-			if(LoginManager.pInstance.pParentInfo.LoginStatus == MembershipUserStatus.SUCCESS)
+			if(LoginManager.pInstance.pParentInfo.LoginStatus == MembershipUserStatus.Success)
 			{
 				AnalyticAgent.LogEvent( "Login Parent Successful" );
 				// A missing UnAuthorized or SendActivationReminder value counts as false.

@@ -690,7 +690,7 @@ public class UiTitle : UiInterface
 		Destroy(mGenericDB);
 		SetDisabled(false);
 		
-		SetExclusive(null);
+		SetExclusive(null, null);
 		SocialGameNetwork.ShowIcon(true);
 	}
 	
@@ -765,7 +765,7 @@ public class UiTitle : UiInterface
 
 	public void OnDBClose()
 	{
-		LoginManager.DestroyGenericDB();
+		LoginManager.DestroyGenericDB(null);
 		OnStartLoadingScreen();
 		RsResourceManager.LoadLevel(_GameScene);
 	}
@@ -775,7 +775,7 @@ public class UiTitle : UiInterface
 		UtDebug.Log("UiTitle: OnIAPClosed");
 		enabled = true;
 		SetVisibility(true);
-		SetExclusive(null);
+		SetExclusive(null, null);
 
 		if(GameSettings.pInstance.pIsFullVersion)
 		{
@@ -790,7 +790,7 @@ public class UiTitle : UiInterface
 		enabled = true;
 		SetVisibility(true);
 		ShowMoreGamesIcon(true);
-		SetExclusive(null);
+		SetExclusive(null, null);
 	}
 
 	private void OnLoadingScreenDestroyed()

@@ -1,0 +1,155 @@
+// Part of the host: runs the typed commands, turning them into the engine stand-in's input and frames.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public class CommandRunner
+{
+	const string Usage = "commands: look | click NAME | hold NAME SECONDS | drag NAME DX DY | type NAME TEXT | key NAME | wait SECONDS | net on|off | open PREFAB | quit";
+	TextWriter mOutput;
+
+	public CommandRunner(TextWriter output)
+	{
+		mOutput = output;
+	}
+
+	// Runs one command line; false when the program should end (quit, or the game quit).
+	public bool Execute(string line)
+	{
+		line = line.Trim();
+		if (line == "")
+			return true;
+		string[] args = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		float a, b;
+		switch (args[0])
+		{
+			case "quit":
+				return false;
+			case "look":
+				Look();
+				break;
+			case "wait":
+				if (args.Length != 2 || !Number(args[1], out a))
+					goto default;
+				EngineHost.Run(a);
+				break;
+			case "net":
+				if (args.Length != 2 || args[1] != "on" && args[1] != "off")
+					goto default;
+				EngineHost.pInternetOn = args[1] == "on";
+				break;
+			case "click":
+				if (args.Length != 2)
+					goto default;
+				if (Press(args[1]))
+				{
+					Release(3);
+				}
+				break;
+			case "hold":
+				if (args.Length != 3 || !Number(args[2], out a))
+					goto default;
+				if (Press(args[1]))
+				{
+					EngineHost.Run(a);
+					Release(1);
+				}
+				break;
+			case "drag":
+				if (args.Length != 4 || !Number(args[2], out a) || !Number(args[3], out b))
+					goto default;
+				if (Press(args[1]))
+				{
+					Vector3 start = Input.mousePosition;
+					for (int i = 1; i <= 10; i++)
+					{
+						Input.SetMousePosition(start + new Vector3(a * i / 10f, b * i / 10f, 0));
+						EngineHost.Step();
+					}
+					Release(1);
+				}
+				break;
+			case "type":
+				if (args.Length < 2)
+					goto default;
+				if (Find(args[1]) != null)
+				{
+					int at = line.IndexOf(args[1], line.IndexOf(' ')) + args[1].Length;
+					GUI.TypeText(args[1], at < line.Length ? line.Substring(at + 1) : "");
+					EngineHost.Run(3 * 1f / 60f);
+				}
+				break;
+			case "key":
+				KeyCode key;
+				if (args.Length != 2)
+					goto default;
+				if (!Enum.TryParse(args[1], true, out key))
+				{
+					mOutput.WriteLine("no key " + args[1]);
+					break;
+				}
+				Input.SetKey(key, true);
+				EngineHost.Step();
+				Input.SetKey(key, false);
+				EngineHost.Step();
+				break;
+			case "open":
+				if (args.Length != 2)
+					goto default;
+				GameObject prefab = Resources.Load(args[1], typeof(GameObject)) as GameObject;
+				if (prefab == null)
+				{
+					mOutput.WriteLine("no prefab " + args[1]);
+					break;
+				}
+				UnityEngine.Object.Instantiate(prefab);
+				EngineHost.Step();
+				break;
+			default:
+				mOutput.WriteLine(Usage);
+				break;
+		}
+		return !EngineHost.pQuitRequested;
+	}
+
+	static bool Number(string s, out float f)
+	{
+		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
+	}
+
+	void Look()
+	{
+		foreach (GUI.Record r in GUI.pLastFrame)
+			mOutput.WriteLine((r.Name == "" ? "-" : r.Name) + "  " + r.Kind + "  \"" + r.Text + "\"" + (r.Enabled ? "" : "  (disabled)"));
+	}
+
+	// The control of that name drawn last in the last frame.
+	GUI.Record Find(string name)
+	{
+		for (int i = GUI.pLastFrame.Count - 1; i >= 0; i--)
+			if (GUI.pLastFrame[i].Name == name)
+				return GUI.pLastFrame[i];
+		mOutput.WriteLine("no control " + name);
+		return null;
+	}
+
+	// Moves the mouse onto the centre of the control (GUI y down, screen y up) and presses for one frame.
+	bool Press(string name)
+	{
+		GUI.Record r = Find(name);
+		if (r == null)
+			return false;
+		Input.SetMousePosition(new Vector3(r.Rect.x + r.Rect.width / 2, Screen.height - (r.Rect.y + r.Rect.height / 2), 0));
+		Input.SetMouseButton(0, true);
+		EngineHost.Step();
+		return true;
+	}
+
+	void Release(int frames)
+	{
+		Input.SetMouseButton(0, false);
+		for (int i = 0; i < frames; i++)
+			EngineHost.Step();
+	}
+}

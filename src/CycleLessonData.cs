@@ -1,0 +1,7 @@
+/// <summary>
+/// Lesson settings of the ride, from PSSlideSettings.xml.
+/// </summary>
+[System.Serializable]
+public class CycleLessonData
+{
+}

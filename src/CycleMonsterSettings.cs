@@ -1,0 +1,7 @@
+/// <summary>
+/// Monster settings of the ride, from PSSlideSettings.xml.
+/// </summary>
+[System.Serializable]
+public class CycleMonsterSettings
+{
+}

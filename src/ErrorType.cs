@@ -1,0 +1,9 @@
+/// <summary>
+/// Result of the product version check.
+/// </summary>
+public enum ErrorType
+{
+	SUCCESS,
+	MUST_UPGRADE,
+	UPGRADE_RECOMMENDED,
+}

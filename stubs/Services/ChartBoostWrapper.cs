@@ -1,0 +1,8 @@
+// Stands in for the Chartboost ad network plug-in: each call is printed.
+public static class ChartBoostWrapper
+{
+	public static void Init(string inAppID, string inAppSignature)
+	{
+		UtDebug.Log("ChartBoostWrapper.Init " + inAppID);
+	}
+}

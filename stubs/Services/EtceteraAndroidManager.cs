@@ -1,0 +1,14 @@
+// Stands in for the Etcetera Android plug-in's event hub: the camera's answers.
+using System;
+
+public static class EtceteraAndroidManager
+{
+	public static event Action<string> photoChooserSucceededEvent;
+	public static event Action photoChooserCancelledEvent;
+
+	public static void RaisePhotoChooserSucceeded(string inImagePath)
+	{
+		if (photoChooserSucceededEvent != null)
+			photoChooserSucceededEvent(inImagePath);
+	}
+}
