@@ -2,23 +2,42 @@
 // the game's components on them, and their public fields. No game logic lives here.
 using UnityEngine;
 
-public static class Levels
+public static partial class Levels
 {
 	public const string TITLE = "MainMenu";
+	public const string GAME_SCENE = "GameScene";
+	public const string CUT_SCENE = "CutScene";
 
 	public static void Register()
 	{
 		EngineHost.RegisterLevel("Startup", BuildStartup);
 		EngineHost.RegisterLevel(TITLE, BuildTitle);
 		EngineHost.RegisterPrefab("PfUiGenericDB", () => Prefab<UiGenericDB>("PfUiGenericDB").gameObject);
+		RegisterTitle();
+		RegisterAccounts();
+		RegisterParents();
+		RegisterStore();
+		RegisterRide();
+		RegisterStickers();
 	}
 
-	static T Add<T>(string name) where T : Component
+	// Each area of the game adds its levels, prefabs and title-level interfaces in a file of its own.
+	static partial void RegisterTitle();
+	static partial void RegisterAccounts();
+	static partial void RegisterParents();
+	static partial void RegisterStore();
+	static partial void RegisterRide();
+	static partial void RegisterStickers();
+	static partial void AddAccounts(UiTitle title);
+	static partial void AddParents(UiTitle title);
+	static partial void AddStore(UiTitle title);
+
+	public static T Add<T>(string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();
 	}
 
-	static T Prefab<T>(string name) where T : Component
+	public static T Prefab<T>(string name) where T : Component
 	{
 		return Add<T>(name);
 	}
@@ -39,5 +58,19 @@ public static class Levels
 
 	static void BuildTitle()
 	{
+		Add<ObjRefManager>("ObjRefManager");
+		UiTitle title = Add<UiTitle>("UiTitle");
+		title._MenuMusic = Placeholder<AudioClip>("MenuMusic");
+		title._GameScene = GAME_SCENE;
+		title._CutSceneName = CUT_SCENE;
+		title._MathBlasterLink = "RS_DATA/MoreGames/index.html";
+		AddAccounts(title);
+		AddParents(title);
+		AddStore(title);
+	}
+
+	public static T Placeholder<T>(string name) where T : Object
+	{
+		return (T)Resources.Load(name, typeof(T));
 	}
 }
