@@ -13,6 +13,7 @@ public static partial class Levels
 		EngineHost.RegisterLevel("Startup", BuildStartup);
 		EngineHost.RegisterLevel(TITLE, BuildTitle);
 		EngineHost.RegisterPrefab("PfUiGenericDB", () => Prefab<UiGenericDB>("PfUiGenericDB").gameObject);
+		EngineHost.RegisterPrefab("PfUiMSLoading", () => Prefab<UiMSLoading>("PfUiMSLoading").gameObject);
 		RegisterTitle();
 		RegisterAccounts();
 		RegisterParents();
@@ -47,6 +48,7 @@ public static partial class Levels
 		GameSettings settings = Add<GameSettings>("GameSettings");
 		settings._MaskTexture = new Texture2D(4, 4);
 		settings._DefaultAwardedItems = new int[0];
+		settings._LoadingObj = Placeholder<GameObject>("PfUiMSLoading");
 		LoginManager login = Add<LoginManager>("LoginManager");
 		login._Strings = new LoginStrings();
 		ProductStartup startup = Add<ProductStartup>("ProductStartup");

@@ -439,7 +439,7 @@ public class UiRegister : UiInterface
 						ResetLoginInfo();
 						LoginManager.pInstance.DeleteUserCredentials(false);
 	
-						LoginManager.pInstance.ShowOkMessageDialog(LoginManager.GetStrings()._AccountDeletedMsg.GetLocalizedString(), "OnLoginAccountDeleted", this.gameObject);
+						LoginManager.pInstance.ShowOkMessageDialog(LoginManager.GetStrings()._AccountDeletedMsg.GetLocalizedString(), "OnDBClose", this.gameObject);
 					}
 					break;
 				}

@@ -17,6 +17,7 @@ public class WsServerState
 		public string Name;				// the player name given at a parent's registration
 		public string Culture;
 		public bool Activated = true;	// false: the parent logs in as not yet authorized
+		public bool Deleted;			// true: the parent's account was deleted; its log-in is refused
 		public string Gender;
 		public string BirthDate;		// yyyy-MM-dd
 		public AvatarData Avatar;

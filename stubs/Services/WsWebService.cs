@@ -169,6 +169,8 @@ public static class WsWebService
 				lInfo.LoginStatus = MembershipUserStatus.InvalidUserName;
 			else if (lParent.Password != inPassword)
 				lInfo.LoginStatus = MembershipUserStatus.InvalidPassword;
+			else if (lParent.Deleted)
+				lInfo.LoginStatus = MembershipUserStatus.AccountDeleted;
 			else
 			{
 				lInfo.LoginStatus = MembershipUserStatus.Success;
