@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class CommandRunner
 {
-	const string Usage = "commands: look | click NAME | hold NAME SECONDS | drag NAME DX DY | type NAME TEXT | key NAME | wait SECONDS | net on|off | open PREFAB | quit";
+	const string Usage = "commands: look | click [NAME] | hold NAME SECONDS | drag NAME|X,Y DX DY | type NAME TEXT | key NAME | wait SECONDS | net on|off | open PREFAB | quit";
 	TextWriter mOutput;
 
 	public CommandRunner(TextWriter output)
@@ -40,9 +40,9 @@ public class CommandRunner
 				EngineHost.pInternetOn = args[1] == "on";
 				break;
 			case "click":
-				if (args.Length != 2)
+				if (args.Length > 2)
 					goto default;
-				if (Press(args[1]))
+				if (Press(args.Length == 2 ? args[1] : null))
 				{
 					Release(3);
 				}
@@ -92,7 +92,9 @@ public class CommandRunner
 				Input.SetKey(key, true);
 				EngineHost.Step();
 				Input.SetKey(key, false);
-				EngineHost.Step();
+				// As after a click, the frames that show what the key did (an object made on release draws a frame later).
+				for (int i = 0; i < 3; i++)
+					EngineHost.Step();
 				break;
 			case "open":
 				if (args.Length != 2)
@@ -118,10 +120,14 @@ public class CommandRunner
 		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
 	}
 
+	// The controls drawn in the last frame, then the sounds playing.
 	void Look()
 	{
 		foreach (GUI.Record r in GUI.pLastFrame)
-			mOutput.WriteLine((r.Name == "" ? "-" : r.Name) + "  " + r.Kind + "  \"" + r.Text + "\"" + (r.Enabled ? "" : "  (disabled)"));
+			mOutput.WriteLine((r.Name == "" ? "-" : r.Name) + "  " + r.Kind + "  \"" + r.Text + "\"" + (r.Enabled ? "" : "  (disabled)") + (r.Color.a == 0 ? "  (transparent)" : ""));
+		foreach (AudioSource s in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+			if (s.isPlaying)
+				mOutput.WriteLine("sound " + s.name + "  \"" + (s.clip != null ? s.clip.name : "") + "\"" + (s.mute ? " (muted)" : ""));
 	}
 
 	// The control of that name drawn last in the last frame.
@@ -134,10 +140,15 @@ public class CommandRunner
 		return null;
 	}
 
-	// Moves the mouse onto the centre of the control (GUI y down, screen y up) and presses for one frame.
+	// Moves the mouse onto the centre of the control (GUI y down, screen y up), or of the screen when no name is
+	// given (a tap anywhere), and presses for one frame.
 	bool Press(string name)
 	{
-		GUI.Record r = Find(name);
+		// "X,Y" (GUI coordinates) names a point of the screen where no control is drawn (the 3D sticker page).
+		string[] xy = name != null ? name.Split(',') : null;
+		float px = 0, py = 0;
+		GUI.Record r = name == null ? new GUI.Record { Rect = new Rect(0, 0, Screen.width, Screen.height) }
+			: xy.Length == 2 && Number(xy[0], out px) && Number(xy[1], out py) ? new GUI.Record { Rect = new Rect(px, py, 0, 0) } : Find(name);
 		if (r == null)
 			return false;
 		Input.SetMousePosition(new Vector3(r.Rect.x + r.Rect.width / 2, Screen.height - (r.Rect.y + r.Rect.height / 2), 0));

@@ -9,8 +9,8 @@ namespace UnityEngine
 
 	public class GUI
 	{
-		// One draw call of a frame: the control's name (from SetNextControlName), kind, rect (GUI coordinates,
-		// y down), text and whether GUI.enabled was on.
+		// One draw call of a frame: the control's name (from SetNextControlName), kind (with "/<skin name>" when
+		// GUI.skin is not the default), rect (GUI coordinates, y down), text, whether GUI.enabled was on, GUI.color.
 		public class Record
 		{
 			public string Name;
@@ -18,6 +18,7 @@ namespace UnityEngine
 			public Rect Rect;
 			public string Text;
 			public bool Enabled;
+			public Color Color;
 			public override string ToString() { return Name + " " + Kind + " " + Text + (Enabled ? "" : " (disabled)"); }
 		}
 
@@ -31,7 +32,7 @@ namespace UnityEngine
 		public static Color color { get { return World.W.GuiColor; } set { World.W.GuiColor = value; } }
 		public static GUISkin skin
 		{
-			get { return World.W.GuiSkin ?? (World.W.GuiSkin = new GUISkin { name = "Default" }); }
+			get { return World.W.GuiSkin ?? World.W.DefaultSkin; }
 			set { World.W.GuiSkin = value; }
 		}
 		public static void SetNextControlName(string name) { World.W.NextControlName = name; }
@@ -39,7 +40,9 @@ namespace UnityEngine
 		static void Draw(string kind, Rect r, string text)
 		{
 			World w = World.W;
-			w.GuiFrame.Add(new Record { Name = w.NextControlName ?? "", Kind = kind, Rect = r, Text = text ?? "", Enabled = w.GuiEnabled });
+			GUISkin s = w.GuiSkin;
+			if (s != null && s != w.DefaultSkin) kind += "/" + s.name;
+			w.GuiFrame.Add(new Record { Name = w.NextControlName ?? "", Kind = kind, Rect = r, Text = text ?? "", Enabled = w.GuiEnabled, Color = w.GuiColor });
 			w.NextControlName = null;
 		}
 		static string TextOf(Texture t) { return t != null ? t.name : ""; }

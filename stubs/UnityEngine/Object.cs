@@ -42,7 +42,7 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		static Object[] FindObjectsOfType(Type type)
+		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> res = new List<Object>();
 			foreach (GameObject go in World.W.Objects.ToArray())

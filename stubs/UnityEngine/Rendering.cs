@@ -38,9 +38,11 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
 	}
 
+	// Colliders do not move anything; a trigger collider sends OnTriggerEnter when its bounds start to overlap another's.
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{

@@ -27,6 +27,7 @@ namespace UnityEngine
 		internal List<InvokeEntry> Invokes = new List<InvokeEntry>();
 		internal List<KeyValuePair<Object, float>> ToDestroy = new List<KeyValuePair<Object, float>>();
 		internal List<Component> Pending = new List<Component>();   // added while a builder runs
+		internal HashSet<(Collider, Collider)> Touching = new HashSet<(Collider, Collider)>();
 		internal int BuildDepth, PrefabDepth;
 		internal bool InFrame;
 		// Levels, prefabs and resources
@@ -57,7 +58,8 @@ namespace UnityEngine
 		internal Dictionary<string, string> TypedText = new Dictionary<string, string>();
 		internal bool GuiEnabled = true;
 		internal Color GuiColor = Color.white;
-		internal GUISkin GuiSkin;
+		internal GUISkin GuiSkin, DefaultSkin = new GUISkin { name = "Default" };
+		internal bool QuitSent;
 
 		// ---- objects and components ----
 
@@ -431,9 +433,14 @@ namespace UnityEngine
 			RunBuilder(W.Levels[name]);
 			W.LoadingLevel = false;
 			Console.Out.WriteLine("Level loaded: " + name);
-			foreach (MonoBehaviour b in Live())
-				CallMessage(b, "OnLevelWasLoaded", W.LoadedLevel, true);
+			SendToAll("OnLevelWasLoaded", W.LoadedLevel, true);
 			W.InLoad = false;
+		}
+
+		internal static void SendToAll(string message, object arg = null, bool hasArg = false)
+		{
+			foreach (MonoBehaviour b in Live())
+				if (!b.mDestroyed) CallMessage(b, message, arg, hasArg);
 		}
 
 		internal static GameObject LoadPrefab(string name)
@@ -488,6 +495,7 @@ namespace UnityEngine
 				}
 			foreach (MonoBehaviour b in Live())
 				if (b.mStarted && Runs(b)) CallMessage(b, "Update");
+			Triggers();
 			foreach (InvokeEntry e in W.Invokes.ToArray())
 			{
 				if (e.Due > W.Time + 1e-4f || !W.Invokes.Contains(e)) continue;
@@ -522,6 +530,32 @@ namespace UnityEngine
 			W.Coroutines.RemoveAll(c => c.Done);
 			W.InFrame = false;
 			if (W.PendingLevel != null) DoLoadLevel(W.PendingLevel);
+		}
+
+		// OnTriggerEnter to both objects when two colliders of different roots, one a trigger, start to overlap.
+		static void Triggers()
+		{
+			List<Collider> all = new List<Collider>();
+			foreach (GameObject go in W.Objects)
+				if (!go.mDestroyed && go.activeInHierarchy)
+					foreach (Component c in go.mComponents)
+						if (c is Collider && ((Collider)c).enabled) all.Add((Collider)c);
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if (!a.isTrigger && !b.isTrigger || a.transform.root == b.transform.root || !a.bounds.Intersects(b.bounds)) continue;
+					now.Add((a, b));
+					if (!W.Touching.Contains((a, b))) entered.Add((a, b));
+				}
+			W.Touching = now;
+			foreach ((Collider a, Collider b) in entered)
+			{
+				if (!a.mDestroyed && !b.mDestroyed) SendMessage(a.gameObject, "OnTriggerEnter", b, true, SendMessageOptions.DontRequireReceiver);
+				if (!a.mDestroyed && !b.mDestroyed) SendMessage(b.gameObject, "OnTriggerEnter", a, true, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
 		static void RunCoroutines(bool endOfFrame)
@@ -565,6 +599,13 @@ namespace UnityEngine
 		{
 			int frames = Math.Max(1, (int)Math.Round(seconds / World.FrameTime));
 			for (int i = 0; i < frames; i++) World.Step();
+		}
+		// The end of the game: every live behaviour gets OnApplicationQuit (once).
+		public static void Quit()
+		{
+			if (World.W.QuitSent) return;
+			World.W.QuitSent = true;
+			World.SendToAll("OnApplicationQuit");
 		}
 		public static bool pInternetOn { get { return World.W.InternetOn; } set { World.W.InternetOn = value; } }
 		public static bool pQuitRequested { get { return World.W.QuitRequested; } set { World.W.QuitRequested = value; } }
