@@ -21,6 +21,8 @@ public static class Program
 			if (!runner.Execute(line))
 				break;
 		}
+		// The game ends as an app quits: its behaviours get OnApplicationQuit.
+		EngineHost.Quit();
 		return 0;
 	}
 

@@ -14,13 +14,41 @@ public class CycleProjectile : MonoBehaviour
 	/// </summary>
 	public GameObject _PointText;
 
-	public virtual void DestroySelf(bool hit)
+	/// <summary>
+	/// Distance flown a second along its forward direction.
+	/// </summary>
+	public float _Speed = 20.0f;
+	/// <summary>
+	/// Seconds of flight before it is removed without a hit.
+	/// </summary>
+	public float _LifeTime = 3.0f;
+
+	float mAge = 0.0f;
+
+	public virtual void Start()
 	{
-		throw new System.NotImplementedException();
+		PrProjectileManager.AddProjectile(gameObject);
 	}
 
+	public virtual void Update()
+	{
+		transform.position += transform.rotation * Vector3.forward * (_Speed * Time.deltaTime);
+		mAge += Time.deltaTime;
+		if (mAge > _LifeTime)
+			DestroySelf(false);
+	}
+
+	public virtual void DestroySelf(bool hit)
+	{
+		PrProjectileManager.DestroyProjectile(gameObject);
+		Destroy(gameObject);
+	}
+
+	/// <summary>
+	/// Sent by the engine when it meets a collider; this kind only disappears.
+	/// </summary>
 	public virtual void OnTriggerEnter(Collider c)
 	{
-		throw new System.NotImplementedException();
+		DestroySelf(true);
 	}
 }

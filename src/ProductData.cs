@@ -1,7 +1,6 @@
 /// <summary>
 /// The product's data of the current player, loaded into memory by Init and again by ReInit when the player
-/// changes; ready on the frame after the load was asked. Tutorial progress belongs to the ride level's tutorials
-/// (TutorialManager); ResetTutorial waits for them.
+/// changes; ready on the frame after the load was asked. ResetTutorial forgets the player's tutorial progress.
 /// </summary>
 public class ProductData
 {
@@ -30,8 +29,10 @@ public class ProductData
 		Init();
 	}
 
+	/// <summary>Forgets the player's tutorial progress (kept in PlayerPrefs under "<player>_Tutorials").</summary>
 	public static void ResetTutorial()
 	{
-		throw new System.NotImplementedException("ProductData.ResetTutorial: the tutorials' progress comes with the ride level (issue 7)");
+		UnityEngine.PlayerPrefs.DeleteKey(mUserID + "_Tutorials");
+		UtDebug.Log("Tutorial progress reset for " + mUserID);
 	}
 }

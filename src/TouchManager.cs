@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Turns the mouse (finger 0) into touch events for its listeners, higher layers first: press (OnTouch,
 /// OnFingerDown), drag (OnDragStart, OnDrag every move, OnDragEnd) once the finger moved more than a few pixels,
-/// release (OnFingerUp, and OnTap when it did not drag). Positions are screen coordinates (y up).
+/// release (OnFingerUp, and OnTap when it did not drag). Positions are screen pixels from the top left (y down, as
+/// GUI coordinates), which is how the game's touch listeners read them (UiStickers flips y for the camera).
 /// </summary>
 public class TouchManager : MonoBehaviour
 {
@@ -67,7 +68,7 @@ public class TouchManager : MonoBehaviour
 
 	void Update()
 	{
-		Vector2 pos = Input.mousePosition;
+		Vector2 pos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 		if (Input.GetMouseButtonDown(0) && !mDown)
 		{
 			mDown = true;

@@ -30,6 +30,17 @@ public class UiControlInputScrollMenu : UiScrollMenu
 		mMouseOverItem = null;
 	}
 
+	// The menu takes the finger from the press on: its drag starts as the finger goes down and ends as it lifts.
+	public override void OnFingerDown(int inFingerID, Vector2 inVecPosition)
+	{
+		OnDragStart(inVecPosition, inFingerID);
+	}
+
+	public override void OnFingerUp(int inFingerID, Vector2 inVecPosition)
+	{
+		OnDragEnd(inVecPosition, inFingerID);
+	}
+
 	/// <summary>A screen point (already y down) in the interface's GUI units.</summary>
 	public Vector2 ScreenToGUIPoint(Vector2 inPoint)
 	{

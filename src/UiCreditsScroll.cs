@@ -84,7 +84,7 @@ public class UiCreditsScroll : UiInterface
 					{
 						skin = _BoldUnderlineTextSkin;
 					}
-					else if (underline == 1)
+					else if (bold == 1)
 					{
 						skin = _BoldTextSkin;
 					}

@@ -588,7 +588,7 @@ public class UiCycleHUD : UiGameHUD, ITouchCallback
         if (_OnCountDown != null)
         {
                 SnChannel.Play(new AudioClip[] { _OnCountDown, 
-            CycleGameManager.pInstance._CycleGoSound, _CollectStarsVO[Random.Range(0, 1)] }, "VO_Pool", 0, true, null);
+            CycleGameManager.pInstance._CycleGoSound, _CollectStarsVO[Random.Range(0, _CollectStarsVO.Length)] }, "VO_Pool", 0, true, null);
         }
     }
 

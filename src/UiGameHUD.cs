@@ -17,6 +17,11 @@ public class UiGameHUD : UiInterface
 	protected UiItem mTimerGroup;
 	protected UiItem mScoreText;
 	protected int mScore = 0;
+	protected bool mTimerPaused = false;
+
+	public int pScore { get { return mScore; } }
+	/// <summary>True while the game's time limit is stopped (PauseTimer).</summary>
+	public bool pIsTimerPaused { get { return mTimerPaused; } }
 
 	public override void Initialize()
 	{
@@ -56,7 +61,7 @@ public class UiGameHUD : UiInterface
 		base.OnSliderChanged(item, newVal);
 	}
 
-	/// <summary>Shows the countdown and plays it once; OnAnimEnd follows.</summary>
+	/// <summary>Shows the countdown and plays it once; OnAnimEnd follows, and _EventObject gets OnStartGame.</summary>
 	public virtual void StartCountDown()
 	{
 		if (mCountDown == null)
@@ -69,13 +74,17 @@ public class UiGameHUD : UiInterface
 	{
 		base.OnAnimEnd(item, aidx);
 		if (item == mCountDown)
+		{
 			mCountDown.SetVisibility(false);
+			if (_EventObject != null)
+				_EventObject.SendMessage("OnStartGame", SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
-	/// <summary>Stops (or restarts) the game's time limit. The game's timer is a later issue.</summary>
+	/// <summary>Stops (or restarts) the game's time limit.</summary>
 	public void PauseTimer(bool inPause)
 	{
-		throw new System.NotImplementedException();
+		mTimerPaused = inPause;
 	}
 
 	/// <summary>Message from the game: points scored.</summary>

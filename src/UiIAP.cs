@@ -1012,13 +1012,13 @@ public class UiIAP : UiInterface
 		//set for syncing
 		if (mSelectedTab == Tabs.RIDES)
 		{
-			string ridesToSync = GameSettings.pInstance.pPairData.GetStringValue("RIDESS_TO_SYNC", string.Empty);
+			string ridesToSync = GameSettings.pInstance.pPairData.GetStringValue("RIDES_TO_SYNC", string.Empty);
 			if (ridesToSync != string.Empty)
 				ridesToSync += ",";
 
 			ridesToSync += mTabsList[((int)mSelectedTab)]._ItemDataArray[itemIndex]._ItemID;
 
-			GameSettings.pInstance.pPairData.SetValue("RIDESS_TO_SYNC", ridesToSync);
+			GameSettings.pInstance.pPairData.SetValue("RIDES_TO_SYNC", ridesToSync);
 			GameSettings.pInstance.SavePairData();
 			if (CommonInventoryData.pIsReady)
 				GameSettings.pInstance.UpdateRidesOnlineInfo();

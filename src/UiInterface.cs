@@ -6,7 +6,8 @@ using UnityEngine;
 //   Type Name x y width height Parent Text
 // Type is UiItem, UiButton, UiToggleButton, UiEditBox, UiText, UiSliderBar or UiAnim2D, optionally followed by
 // flags: /hidden (starts invisible), /off (not interactive), /disabled. x and y are GUI units (y down) relative to
-// the Parent item, or to the interface's _Pos when Parent is "-"; a parent is named on an earlier line. Text is the
+// the Parent item, or to the interface's _Pos when Parent is "-"; a parent is named on an earlier line, or is the class
+// name of one of the interface's menus (the item is then that menu's, placed by the menu). Text is the
 // rest of the line and may be empty; for a UiAnim2D it lists its clips' lengths in seconds (each clip gets a
 // placeholder frame a second). Blank lines and lines starting with # are skipped. No file: no items.
 
@@ -49,12 +50,12 @@ public class UiInterface : MonoBehaviour
 	public virtual void Initialize()
 	{
 		mItems.Clear();
-		TextAsset layout = Resources.Load("Layouts/" + GetType().Name) as TextAsset;
-		if (layout != null)
-			ReadLayout(layout.text);
 		mMenus = new List<UiMenu>(GetComponents<UiMenu>());
 		foreach (UiMenu menu in mMenus)
 			menu.Initialize(this);
+		TextAsset layout = Resources.Load("Layouts/" + GetType().Name) as TextAsset;
+		if (layout != null)
+			ReadLayout(layout.text);
 	}
 
 	void ReadLayout(string inText)
@@ -91,7 +92,10 @@ public class UiInterface : MonoBehaviour
 					item.SetDisabled(true);
 			}
 			UiItem parent;
-			if (f[6] != "-" && byName.TryGetValue(f[6], out parent))
+			UiMenu menu = mMenus.Find(m => m.GetType().Name == f[6]);
+			if (menu != null)
+				menu.AddItem(item);
+			else if (f[6] != "-" && byName.TryGetValue(f[6], out parent))
 				parent.AddChildItem(item);
 			else
 				AddItem(item);
@@ -221,6 +225,9 @@ public class UiInterface : MonoBehaviour
 		UiToggleButton toggle = inItem as UiToggleButton;
 		if (toggle != null)
 			toggle.SetStateUp(!toggle.IsUp());
+		foreach (UiMenu menu in mMenus)
+			if (menu != null)
+				menu.ProcessPageButton(inItem);
 		ProcessClicked(inItem);
 	}
 

@@ -141,10 +141,29 @@ public class UiMenu : MonoBehaviour, ITouchCallback
 		}
 	}
 
-	/// <summary>The items drawn and clickable now.</summary>
+	/// <summary>The items drawn and clickable now: those from the top item on.</summary>
 	public virtual List<UiItem> GetShownItems()
 	{
-		return mItems;
+		return mTopIdx == 0 ? mItems : mItems.GetRange(mTopIdx, mItems.Count - mTopIdx);
+	}
+
+	/// <summary>
+	/// The interface's BtnPrev and BtnNext page through the menu: the previous or next as many items as fit in
+	/// _Position (all of them when it has no size) come to the top.
+	/// </summary>
+	public virtual void ProcessPageButton(UiItem item)
+	{
+		int dir = item.GetName() == "BtnNext" ? 1 : item.GetName() == "BtnPrev" ? -1 : 0;
+		if (dir == 0 || mItems.Count == 0)
+			return;
+		float room = _Horizontal ? _Position.width : _Position.height;
+		float step = _Horizontal ? mItems[0].GetWidth() : mItems[0].GetHeight();
+		int page = room > 0f && step > 0f ? Mathf.Max(1, (int)(room / step + 0.001f)) : mItems.Count;
+		int top = mTopIdx + dir * page;
+		if (top < 0 || top >= mItems.Count)
+			return;
+		mTopIdx = top;
+		UpdatePosition();
 	}
 
 	public virtual void OnTouch() { }

@@ -14,6 +14,7 @@ public class UiParents : UiInterface
     public AudioClip        _MenuMusic = null;
     public bool             _IsChartBoostMoreAppsShown = false;
     public LocaleString     _SyncInfoTxt = null;
+    public LocaleString     _SyncErrMsg = new LocaleString("The coins could not be synced. Please try again.");
 
     private UiItem mBtnRegistration = null;
     private UiItem mBtnLogin = null;
@@ -194,7 +195,7 @@ public class UiParents : UiInterface
                         {
                             // The register prompt appears only when no user name is remembered and
                             // no user is signed in.
-                            if (!GameSettings.pInstance.pPairData.KeyExists("REM_USER_NAME"))
+                            if (!PlayerPrefs.HasKey("REM_USER_NAME"))
                             {
                                 if (UserInfo.pInstance == null || UserInfo.pInstance.UserID == null)
                                 {
@@ -608,11 +609,14 @@ public class UiParents : UiInterface
             {
                 // The remembered-name check is done again, since a user may have signed in while
                 // the prompt was open.
-                if (!GameSettings.pInstance.pPairData.KeyExists("REM_USER_NAME"))
+                if (!PlayerPrefs.HasKey("REM_USER_NAME"))
                 {
+                    ObjRefManager.pInstance._UiTitle.PromptRegistration(true, true);
                     RegisterUI(this);
                 }
             }      
+            else if (mPromptMsg.actionType == PromptMessageAction.UPGRADE_PRODUCT)
+                KAUiUpgrade.pInstance.PopUp(gameObject);
             else if(mPromptMsg.actionType == PromptMessageAction.RATE_APP)
             {
                 UnityEngine.Application.OpenURL(mPromptMsg.action);
@@ -697,7 +701,7 @@ public class UiParents : UiInterface
                 mBtnSync.SetDisabled(false);
                 ShowLoadingGears(false);
 
-                GameSettings.pInstance.ShowOkMessageDialog(CycleGameManager.pInstance._SyncErrMsg._Text, "OnDBClose", gameObject);
+                GameSettings.pInstance.ShowOkMessageDialog(_SyncErrMsg._Text, "OnDBClose", gameObject);
                 break;
 
 

@@ -49,13 +49,13 @@ public class UiScrollMenu : UiMenu
 		return mDragging || mDragEndFrame == Time.frameCount;
 	}
 
-	/// <summary>Screen point (y up) in this menu's _Position, in its interface's units.</summary>
+	/// <summary>Touch point (screen pixels, y down) in this menu's _Position, in its interface's units.</summary>
 	protected bool IsInMenu(Vector2 inScreenPos)
 	{
 		if (mParentInterface == null || !_Visible || !mParentInterface.IsVisible())
 			return false;
 		float s = mParentInterface.GetScreenScale();
-		Vector2 p = new Vector2(inScreenPos.x, Screen.height - inScreenPos.y) / s - mParentInterface._Pos;
+		Vector2 p = inScreenPos / s - mParentInterface._Pos;
 		return _Position.Contains(p);
 	}
 
@@ -73,8 +73,8 @@ public class UiScrollMenu : UiMenu
 		float step = GetStep() * (mParentInterface != null ? mParentInterface.GetScreenScale() : 1f);
 		if (!mDragging || step <= 0f)
 			return;
-		// Content follows the finger: up (screen y grows) or left shows later items.
-		float moved = _Horizontal ? mDragStart.x - inNewPosition.x : inNewPosition.y - mDragStart.y;
+		// Content follows the finger: up or left shows later items.
+		float moved = _Horizontal ? mDragStart.x - inNewPosition.x : mDragStart.y - inNewPosition.y;
 		SetTopItemIdx(mDragTopIdx + Mathf.RoundToInt(moved / step));
 	}
 

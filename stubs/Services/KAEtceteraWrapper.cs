@@ -1,5 +1,5 @@
 // Stands in for the game maker's wrapper over the Etcetera plug-in: loads a picture file (PNG) back
-// as a texture of the picture's size.
+// as a texture of the picture's size, named after its file.
 using System.Collections;
 using System.IO;
 using UnityEngine;
@@ -19,7 +19,7 @@ public static class KAEtceteraWrapper
 		Texture2D lTexture = null;
 		byte[] lBytes = File.Exists(inPath) ? File.ReadAllBytes(inPath) : new byte[0];
 		if (lBytes.Length >= 24 && lBytes[1] == 'P' && lBytes[2] == 'N' && lBytes[3] == 'G')
-			lTexture = new Texture2D(ReadInt(lBytes, 16), ReadInt(lBytes, 20));
+			lTexture = new Texture2D(ReadInt(lBytes, 16), ReadInt(lBytes, 20)) { name = Path.GetFileName(inPath) };
 		if (lTexture != null)
 		{
 			if (inLoaded != null)
