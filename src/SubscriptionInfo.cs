@@ -1,11 +1,10 @@
 /// <summary>
-/// The player's membership. Membership comes only from a subscription package (UserSubscriptionPackage), and this
-/// product sells none (its full version is an in-app purchase, GameSettings.pIsFullVersion): no player is a member.
+/// The player's membership, as the web service reports it with the player's info (UserInfo): a guest is no member.
 /// </summary>
 public class SubscriptionInfo
 {
 	public static bool pIsMember
 	{
-		get { return false; }
+		get { return UserInfo.pInstance != null && UserInfo.pIsMember; }
 	}
 }

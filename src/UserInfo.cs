@@ -9,6 +9,7 @@ public class UserInfo
 
 	static UserInfo mInstance;
 	static bool mIsReady = false;
+	static bool mIsMember = false;
 	static string mDisplayName;
 	static int mDisplayNameID;
 	static int mWorld = -1;
@@ -21,6 +22,7 @@ public class UserInfo
 			mWorld = RsResourceManager.pWorld;
 			mInstance = null;
 			mIsReady = false;
+			mIsMember = false;
 			mDisplayName = null;
 			mDisplayNameID = 0;
 		}
@@ -34,6 +36,12 @@ public class UserInfo
 	public static bool pIsReady
 	{
 		get { CheckWorld(); return mIsReady; }
+	}
+
+	/// <summary>Whether the server says the player (or its parent) holds a membership subscription.</summary>
+	public static bool pIsMember
+	{
+		get { CheckWorld(); return mIsMember; }
 	}
 
 	public static string pDisplayName
@@ -55,6 +63,7 @@ public class UserInfo
 		{
 			mInstance = new UserInfo();
 			mInstance.UserID = ((UserLoginInfo)inObject).UserID;
+			mIsMember = ((UserLoginInfo)inObject).IsMember;
 			mIsReady = true;
 			UtDebug.Log("UserInfo: user " + mInstance.UserID);
 		}
@@ -69,6 +78,7 @@ public class UserInfo
 		CheckWorld();
 		mInstance = null;
 		mIsReady = false;
+		mIsMember = false;
 		mDisplayName = null;
 		mDisplayNameID = 0;
 	}

@@ -1,11 +1,11 @@
 /// <summary>
-/// The player's subscription packages. This product offers none, so there is nothing to fetch: the (empty) list is
-/// ready from the start.
+/// The player's subscription packages, which come with the player's info from the web service (UserInfo): ready when
+/// no parent is logged in, else once that info has arrived.
 /// </summary>
 public class UserSubscriptionPackage
 {
 	public static bool pIsReady
 	{
-		get { return true; }
+		get { return LoginManager.pInstance == null || !LoginManager.pInstance.pIsParentLoggedIn || UserInfo.pIsReady; }
 	}
 }

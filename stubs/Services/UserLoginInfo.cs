@@ -4,4 +4,5 @@ public class UserLoginInfo
 	public string UserName { get; set; }
 	public string UserID { get; set; }
 	public string ApiToken { get; set; }
+	public bool IsMember { get; set; }
 }

@@ -23,6 +23,7 @@ public class WsServerState
 		public AvatarData Avatar;
 		public int Currency;
 		public int[] Inventory;			// the store items a child owns
+		public bool Member;				// a parent's membership subscription, which its children share
 	}
 
 	public class Install

@@ -313,6 +313,8 @@ public static class WsWebService
 				return mFailed;
 			UserLoginInfo lInfo = ToLoginInfo(lUser);
 			lInfo.ApiToken = lToken;
+			WsServerState.Account lParent = s.FindByID(lUser.ParentID);
+			lInfo.IsMember = lUser.Member || (lParent != null && lParent.Member);
 			return lInfo;
 		});
 	}
