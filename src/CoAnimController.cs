@@ -30,10 +30,10 @@ public class CoAnimController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called once this level is loaded. No loading screen is shown while a level loads, so there
-	/// is none to take down.
+	/// Called once this level is loaded: takes down the loading screen that RsResourceManager.LoadLevel put up.
 	/// </summary>
 	public void OnDestroyLoadingScreen()
 	{
+		RsResourceManager.DestroyLoadScreen();
 	}
 }

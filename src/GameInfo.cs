@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A game of the more-games list as the more-games screens show it: its loaded textures, store
-/// links (0 iOS, 1 Google, 2 Amazon, 3 Verizon), icon speed and name.
+/// links (App.StoreURLs, in its order), icon speed and name.
 /// </summary>
 public class GameInfo
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A listener of TouchManager: finger (mouse) presses, releases, taps and drags; positions are screen
-/// coordinates (y up).
+/// pixels from the top left (y down).
 /// </summary>
 public interface ITouchCallback
 {

@@ -11,9 +11,7 @@ public class TouchManager : MonoBehaviour
 {
 	public static class Layer
 	{
-		public const int UiBack = 0;
 		public const int UiMid = 10;
-		public const int UiFront = 20;
 	}
 
 	const float DragThreshold = 8f;

@@ -1,4 +1,4 @@
-// Stands in for the Chartboost ad network plug-in: each call is printed.
+// Stands in for an ad network's plug-in: each call is printed.
 public static class ChartBoostWrapper
 {
 	public static void Init(string inAppID, string inAppSignature)

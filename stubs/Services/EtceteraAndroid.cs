@@ -1,4 +1,4 @@
-// Stands in for the Etcetera Android plug-in: alerts, web views and review requests are printed;
+// Stands in for a device-utilities Android plug-in: alerts, web views and review requests are printed;
 // the camera takes a blank photo of the asked size, writes it (PNG) under persistentDataPath and
 // raises EtceteraAndroidManager.photoChooserSucceededEvent with its path on a later frame.
 using System.IO;
@@ -16,7 +16,7 @@ public static class EtceteraAndroid
 		UtDebug.Log("EtceteraAndroid.showCustomWebView " + inURL);
 	}
 
-	public static void askForReview(int inLaunchesUntilPrompt, float inHoursUntilFirstPrompt, float inHoursBetweenPrompts, string inTitle, string inMessage, bool inIsAmazonAppStore)
+	public static void askForReview(int inLaunchesUntilPrompt, float inHoursUntilFirstPrompt, float inHoursBetweenPrompts, string inTitle, string inMessage, bool inIsOtherAppStore)
 	{
 		UtDebug.Log("EtceteraAndroid.askForReview \"" + inTitle + "\" \"" + inMessage + "\"");
 	}

@@ -1,4 +1,4 @@
-// Stands in for the Etcetera Android plug-in's event hub: the camera's answers.
+// Stands in for the device-utilities Android plug-in's event hub: the camera's answers.
 using System;
 
 public static class EtceteraAndroidManager

@@ -1,4 +1,4 @@
-// Stands in for the game maker's wrapper over the Etcetera plug-in: loads a picture file (PNG) back
+// Stands in for the game maker's wrapper over the device-utilities plug-in: loads a picture file (PNG) back
 // as a texture of the picture's size, named after its file.
 using System.Collections;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stands in for the PlayHaven ad and reward network plug-in; the game only names its reward.
+// Stands in for an ad and reward network's plug-in; the game only names its reward.
 public class PlayHaven
 {
 	public class Reward
