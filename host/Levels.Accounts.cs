@@ -6,19 +6,16 @@ public static partial class Levels
 {
 	static partial void RegisterAccounts()
 	{
-		EngineHost.RegisterPrefab("PfUiUsername", () => Prefab<UiUsernameMain>("PfUiUsername").gameObject);
+		RegisterPrefab<UiUsernameMain>("PfUiUsername");
 	}
 
-	static partial void AddAccounts(UiTitle title)
+	static partial void AddAccounts(UiTitle title, ObjRefManager refs)
 	{
-		UiRegister register = Add<UiRegister>("UiRegister");
-		register._Visible = false;
-		register.enabled = false;
-		GameObject.Find("ObjRefManager").GetComponent<ObjRefManager>()._UiRegister = register;
+		refs._UiRegister = Closed<UiRegister>("UiRegister");
 
 		UiChildLogIn childLogIn = Add<UiChildLogIn>("UiChildLogIn");
 		childLogIn._Visible = false;
 		childLogIn._UiTitle = title;
-		childLogIn.gameObject.AddComponent<UiChildLogInMenu>()._Position = new Rect(362, 190, 300, 350);
+		Menu<UiChildLogInMenu>(childLogIn, new Rect(362, 190, 300, 350));
 	}
 }

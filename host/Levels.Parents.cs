@@ -8,38 +8,29 @@ public static partial class Levels
 	static partial void RegisterParents()
 	{
 		EngineHost.RegisterPrefab("PfCredits", BuildCredits);
-		EngineHost.RegisterPrefab("PfUiControlOptions", () => Prefab<UiControlOptions>("PfUiControlOptions").gameObject);
-		EngineHost.RegisterPrefab("PfUiNotificationDescription", () => Prefab<UiNotificationDescription>("PfUiNotificationDescription").gameObject);
+		RegisterPrefab<UiControlOptions>("PfUiControlOptions");
+		RegisterPrefab<UiNotificationDescription>("PfUiNotificationDescription");
 	}
 
-	static partial void AddParents(UiTitle title)
+	static partial void AddParents(UiTitle title, ObjRefManager refs)
 	{
-		ObjRefManager refs = GameObject.Find("ObjRefManager").GetComponent<ObjRefManager>();
-
 		// The lesson catalogue (RS_CONTENT/TbZapperLessons.xml) that the lesson filter reads.
 		Add<UiCycleLessonMB>("UiCycleLessonMB");
 
-		UiParents parents = Add<UiParents>("UiParents");
-		parents.enabled = false;
-		parents._Visible = false;
+		UiParents parents = Closed<UiParents>("UiParents");
 		parents._SyncInfoTxt = new LocaleString("Coins earned by a player are kept on this device. Log in and press Sync to add them to the player's online account.");
-		UiChildLogInMenu children = parents.gameObject.AddComponent<UiChildLogInMenu>();
-		children._Position = new Rect(300, 170, 300, 300);
-		children._Visible = false;
+		Menu<UiChildLogInMenu>(parents, new Rect(300, 170, 300, 300))._Visible = false;
 		title._UIParents = parents;
 		refs._UiParents = parents;
 
-		UiAuthorize authorize = Add<UiAuthorize>("UiAuthorize");
-		authorize.enabled = false;
-		authorize._Visible = false;
-		refs._UiAuthorize = authorize;
+		refs._UiAuthorize = Closed<UiAuthorize>("UiAuthorize");
 
 		// Kept enabled and hidden: it sets up its date menus in Start and is shown by Enable.
 		UiAddChild addChild = Add<UiAddChild>("UiAddChild");
 		addChild._Visible = false;
-		addChild.gameObject.AddComponent<UiYearMenu>()._Position = new Rect(222, 360, 160, 400);
-		addChild.gameObject.AddComponent<UiMonthMenu>()._Position = new Rect(442, 360, 160, 400);
-		addChild.gameObject.AddComponent<UiDateMenu>()._Position = new Rect(662, 360, 160, 400);
+		Menu<UiYearMenu>(addChild, new Rect(222, 360, 160, 400));
+		Menu<UiMonthMenu>(addChild, new Rect(442, 360, 160, 400));
+		Menu<UiDateMenu>(addChild, new Rect(662, 360, 160, 400));
 		refs._UiAddChild = addChild;
 
 		UiCycleOptions options = Add<UiCycleOptions>("UiCycleOptions");
@@ -49,13 +40,13 @@ public static partial class Levels
 
 		UiLessonSelection lessons = Add<UiLessonSelection>("UiLessonSelection");
 		lessons.enabled = false;
-		lessons.gameObject.AddComponent<UiLessonScroll>()._Position = new Rect(212, 140, 600, 480);
+		Menu<UiLessonScroll>(lessons, new Rect(212, 140, 600, 480));
 		parents._UiLessonSelection = lessons;
 
 		UiNotificationNews news = Add<UiNotificationNews>("UiNotificationNews");
 		news.enabled = false;
 		news._NewsSelObj = Placeholder<GameObject>("PfUiNotificationDescription");
-		news.gameObject.AddComponent<UiNotificationScroll>()._Position = new Rect(162, 140, 700, 480);
+		Menu<UiNotificationScroll>(news, new Rect(162, 140, 700, 480));
 		parents._UiNotificationNews = news;
 	}
 

@@ -12,23 +12,15 @@ public static partial class Levels
 	static partial void RegisterRide()
 	{
 		EngineHost.RegisterLevel(GAME_SCENE, BuildGameScene);
-		foreach (string rider in Riders)
-		{
-			string name = "PfRider" + rider;
-			EngineHost.RegisterPrefab(name, () => BuildRider(name));
-		}
-		foreach (string ride in Rides)
-		{
-			string name = "PfRide" + ride;
-			EngineHost.RegisterPrefab(name, () => BuildCycle(name, true).gameObject);
-		}
+		RegisterPrefabs("PfRider", Riders, BuildRider);
+		RegisterPrefabs("PfRide", Rides, name => BuildCycle(name, true).gameObject);
 		EngineHost.RegisterPrefab("PfUiMonsterEnd", BuildMonsterEnd);
 		EngineHost.RegisterPrefab("PfCycleBlast", BuildBlast);
 		EngineHost.RegisterPrefab("PfBlastEffect", () => new GameObject("PfBlastEffect"));
-		EngineHost.RegisterPrefab("PfPointText", () => { GameObject go = new GameObject("PfPointText"); go.AddComponent<TextMesh>(); return go; });
-		EngineHost.RegisterPrefab("PfCongratParticle", () => { GameObject go = new GameObject("PfCongratParticle"); go.AddComponent<ParticleEmitter>(); return go; });
+		RegisterPrefab<TextMesh>("PfPointText");
+		RegisterPrefab<ParticleEmitter>("PfCongratParticle");
 		EngineHost.RegisterPrefab("PfStar", BuildStar);
-		EngineHost.RegisterPrefab("PfRideParticles", () => { GameObject go = new GameObject("PfRideParticles"); go.AddComponent<ParticleEmitter>(); return go; });
+		RegisterPrefab<ParticleEmitter>("PfRideParticles");
 	}
 
 	static void BuildGameScene()
@@ -69,8 +61,8 @@ public static partial class Levels
 		inventory._CharSelVO = Placeholder<AudioClip>("VOCharSelect");
 		inventory._RiderDataList = new IAPItemData[0];
 		inventory._RideDataList = new IAPItemData[0];
-		inventory.gameObject.AddComponent<UiPlayerSelectScroll>()._Position = new Rect(15, 100, 110, 460);
-		inventory.gameObject.AddComponent<UiScrollInventory>()._Position = new Rect(899, 100, 110, 460);
+		Menu<UiPlayerSelectScroll>(inventory, new Rect(15, 100, 110, 460));
+		Menu<UiScrollInventory>(inventory, new Rect(899, 100, 110, 460));
 		CoIdleManager idles = inventory.gameObject.AddComponent<CoIdleManager>();
 		idles._IdleInfo = new CharAnimInfo();
 		idles._IdleInfo._Type = CharacterAnimType.IDLE;
@@ -123,7 +115,7 @@ public static partial class Levels
 		cycle._Cycle.AddComponent<Renderer>();
 		if (!ride)
 			return cycle;
-		cycle._RideParticles = Resources.Load("PfRideParticles") as GameObject;
+		cycle._RideParticles = Placeholder<GameObject>("PfRideParticles");
 		GameObject magnet = new GameObject(name + "Magnet");
 		magnet.transform.parent = cycle._Cycle.transform;
 		magnet.AddComponent<PUMagnet>();
@@ -167,8 +159,8 @@ public static partial class Levels
 	static GameObject BuildBlast()
 	{
 		CycleBlast blast = Prefab<CycleBlast>("PfCycleBlast");
-		blast._CollideEffect = Resources.Load("PfBlastEffect") as GameObject;
-		blast._PointText = Resources.Load("PfPointText") as GameObject;
+		blast._CollideEffect = Placeholder<GameObject>("PfBlastEffect");
+		blast._PointText = Placeholder<GameObject>("PfPointText");
 		BoxCollider c = blast.gameObject.AddComponent<BoxCollider>();
 		c.isTrigger = true;
 		return blast.gameObject;
@@ -189,7 +181,7 @@ public static partial class Levels
 		UiMonsterEnd end = Prefab<UiMonsterEnd>("PfUiMonsterEnd");
 		end._OnStickerClicked = Placeholder<AudioClip>("SndStickerClick");
 		end._PickStickerVO = Placeholder<AudioClip>("VOPickSticker");
-		end._CongratParticle = Resources.Load("PfCongratParticle") as GameObject;
+		end._CongratParticle = Placeholder<GameObject>("PfCongratParticle");
 		return end.gameObject;
 	}
 }

@@ -8,11 +8,7 @@ public static partial class Levels
 	{
 		EngineHost.RegisterLevel("Stickers", BuildStickers);
 		EngineHost.RegisterPrefab("PfStickerBook", () => BuildStickerBook("PfStickerBook").gameObject);
-		foreach (string theme in new string[] { "Farm", "Ocean", "Space" })
-		{
-			string name = "PfBkg" + theme;
-			EngineHost.RegisterPrefab(name, () => BuildStickerBackground(name));
-		}
+		RegisterPrefabs("PfBkg", new string[] { "Farm", "Ocean", "Space" }, BuildStickerBackground);
 		EngineHost.RegisterPrefab("PfUiStickerAlbum", BuildStickerAlbum);
 	}
 
@@ -65,12 +61,8 @@ public static partial class Levels
 		ui._FirstTimeDoubleThemeVO = Placeholder<AudioClip>("VoStickerDoubleTheme");
 		ui._PressBackBtnVO = Placeholder<AudioClip>("VoStickerPressBack");
 		ui._StickerDragSound = new AudioClip[] { Placeholder<AudioClip>("SfxStickerDrag") };
-		UiStickerMenu stickers = ui.gameObject.AddComponent<UiStickerMenu>();
-		stickers._Position = new Rect(60, 610, 904, 140);
-		stickers._Horizontal = true;
-		UiStickerThemeMenu themes = ui.gameObject.AddComponent<UiStickerThemeMenu>();
-		themes._Position = new Rect(200, 10, 600, 90);
-		themes._Horizontal = true;
+		Menu<UiStickerMenu>(ui, new Rect(60, 610, 904, 140), true);
+		Menu<UiStickerThemeMenu>(ui, new Rect(200, 10, 600, 90), true);
 
 		book._StickerPage = page;
 		book._UiStickers = ui;
@@ -95,7 +87,7 @@ public static partial class Levels
 		book._StickerMusic = null;
 		UiStickerAlbum album = StickerChild<UiStickerAlbum>(book, "UiStickerAlbum");
 		album._StickerBook = book;
-		album.gameObject.AddComponent<UiStickerAlbumMenu>()._Position = new Rect(162, 110, 700, 480);
+		Menu<UiStickerAlbumMenu>(album, new Rect(162, 110, 700, 480));
 		return book.gameObject;
 	}
 }

@@ -29,9 +29,7 @@ public static partial class Levels
 		store._LoadingGears = Placeholder<Texture2D>("AniLoadingGears");
 		store._StoreTapVO = Placeholder<AudioClip>("VOStoreTap");
 		store._BuyTapVO = Placeholder<AudioClip>("VOBuyTap");
-		UiIAPMenu menu = store.gameObject.AddComponent<UiIAPMenu>();
-		menu._Position = new Rect(40, 180, 640, 220);
-		menu._Horizontal = true;
+		Menu<UiIAPMenu>(store, new Rect(40, 180, 640, 220), true);
 		return store.gameObject;
 	}
 
@@ -39,9 +37,7 @@ public static partial class Levels
 	{
 		UiMoreGamesScreen page = Prefab<UiMoreGamesScreen>(name);
 		page._Visible = false;
-		UIMoreGamesScroll scroll = page.gameObject.AddComponent<UIMoreGamesScroll>();
-		scroll._Position = list;
-		scroll._Horizontal = horizontal;
+		Menu<UIMoreGamesScroll>(page, list, horizontal);
 		return page.gameObject;
 	}
 }

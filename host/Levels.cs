@@ -12,8 +12,8 @@ public static partial class Levels
 	{
 		EngineHost.RegisterLevel("Startup", BuildStartup);
 		EngineHost.RegisterLevel(TITLE, BuildTitle);
-		EngineHost.RegisterPrefab("PfUiGenericDB", () => Prefab<UiGenericDB>("PfUiGenericDB").gameObject);
-		EngineHost.RegisterPrefab("PfUiMSLoading", () => Prefab<UiMSLoading>("PfUiMSLoading").gameObject);
+		RegisterPrefab<UiGenericDB>("PfUiGenericDB");
+		RegisterPrefab<UiMSLoading>("PfUiMSLoading");
 		RegisterTitle();
 		RegisterAccounts();
 		RegisterParents();
@@ -29,8 +29,8 @@ public static partial class Levels
 	static partial void RegisterStore();
 	static partial void RegisterRide();
 	static partial void RegisterStickers();
-	static partial void AddAccounts(UiTitle title);
-	static partial void AddParents(UiTitle title);
+	static partial void AddAccounts(UiTitle title, ObjRefManager refs);
+	static partial void AddParents(UiTitle title, ObjRefManager refs);
 	static partial void AddStore(UiTitle title);
 
 	public static T Add<T>(string name) where T : Component
@@ -41,6 +41,40 @@ public static partial class Levels
 	public static T Prefab<T>(string name) where T : Component
 	{
 		return Add<T>(name);
+	}
+
+	// An interface that starts closed: hidden and disabled until the game opens it.
+	static T Closed<T>(string name) where T : UiInterface
+	{
+		T ui = Add<T>(name);
+		ui._Visible = false;
+		ui.enabled = false;
+		return ui;
+	}
+
+	// A prefab that is one object with one component.
+	static void RegisterPrefab<T>(string name) where T : Component
+	{
+		EngineHost.RegisterPrefab(name, () => Prefab<T>(name).gameObject);
+	}
+
+	// A family of prefabs, prefix + each of names, each built from its full name.
+	static void RegisterPrefabs(string prefix, string[] names, System.Func<string, GameObject> build)
+	{
+		foreach (string n in names)
+		{
+			string name = prefix + n;
+			EngineHost.RegisterPrefab(name, () => build(name));
+		}
+	}
+
+	// A menu on an interface's object: its place (interface units) and whether it runs across.
+	static T Menu<T>(Component ui, Rect position, bool horizontal = false) where T : UiMenu
+	{
+		T menu = ui.gameObject.AddComponent<T>();
+		menu._Position = position;
+		menu._Horizontal = horizontal;
+		return menu;
 	}
 
 	static void BuildStartup()
@@ -60,17 +94,18 @@ public static partial class Levels
 
 	static void BuildTitle()
 	{
-		Add<ObjRefManager>("ObjRefManager");
+		ObjRefManager refs = Add<ObjRefManager>("ObjRefManager");
 		UiTitle title = Add<UiTitle>("UiTitle");
 		title._MenuMusic = Placeholder<AudioClip>("MenuMusic");
 		title._GameScene = GAME_SCENE;
 		title._CutSceneName = CUT_SCENE;
 		title._MathBlasterLink = "RS_DATA/MoreGames/index.html";
-		AddAccounts(title);
-		AddParents(title);
+		AddAccounts(title, refs);
+		AddParents(title, refs);
 		AddStore(title);
 	}
 
+	// An asset as Resources finds it by name: a registered prefab, a data file, or a blank placeholder.
 	public static T Placeholder<T>(string name) where T : Object
 	{
 		return (T)Resources.Load(name, typeof(T));

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -34,24 +33,9 @@ public class IAPStoreData
 		{
 			return;
 		}
-		RsResourceManager.Load(mDataURL, DataLoaded);
+		RsResourceManager.LoadXml<IAPStoreData>(mDataURL, inData => mData = inData);
 	}
 
-	private static void DataLoaded(string inURL, RsResourceLoadEvent inEvent, float inProgress, object inFile)
-	{
-		if (inEvent == RsResourceLoadEvent.COMPLETE)
-		{
-			using (StringReader reader = new StringReader((string)inFile))
-			{
-				mData = (IAPStoreData)new XmlSerializer(typeof(IAPStoreData)).Deserialize(reader);
-			}
-			UtDebug.Log("IAPStoreData loaded from " + inURL);
-		}
-		else if (inEvent == RsResourceLoadEvent.ERROR)
-		{
-			UtDebug.LogError("IAPStoreData: failed to load " + inURL);
-		}
-	}
 
 	/// <summary>
 	/// The items of the named category (empty when the data has no such category).

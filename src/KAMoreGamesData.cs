@@ -1,4 +1,3 @@
-using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -38,22 +37,7 @@ public class KAMoreGamesData
 		{
 			return;
 		}
-		RsResourceManager.Load(mDataURL, DataLoaded);
+		RsResourceManager.LoadXml<KAMoreGamesData>(mDataURL, inData => mData = inData);
 	}
 
-	private static void DataLoaded(string inURL, RsResourceLoadEvent inEvent, float inProgress, object inFile)
-	{
-		if (inEvent == RsResourceLoadEvent.COMPLETE)
-		{
-			using (StringReader reader = new StringReader((string)inFile))
-			{
-				mData = (KAMoreGamesData)new XmlSerializer(typeof(KAMoreGamesData)).Deserialize(reader);
-			}
-			UtDebug.Log("KAMoreGamesData loaded from " + inURL);
-		}
-		else if (inEvent == RsResourceLoadEvent.ERROR)
-		{
-			UtDebug.LogError("KAMoreGamesData: failed to load " + inURL);
-		}
-	}
 }

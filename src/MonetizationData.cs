@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -27,24 +26,9 @@ public class MonetizationData
 		{
 			return;
 		}
-		RsResourceManager.Load(mDataURL, DataLoaded);
+		RsResourceManager.LoadXml<MonetizationData>(mDataURL, inData => mData = inData);
 	}
 
-	private static void DataLoaded(string inURL, RsResourceLoadEvent inEvent, float inProgress, object inFile)
-	{
-		if (inEvent == RsResourceLoadEvent.COMPLETE)
-		{
-			using (StringReader reader = new StringReader((string)inFile))
-			{
-				mData = (MonetizationData)new XmlSerializer(typeof(MonetizationData)).Deserialize(reader);
-			}
-			UtDebug.Log("MonetizationData loaded from " + inURL);
-		}
-		else if (inEvent == RsResourceLoadEvent.ERROR)
-		{
-			UtDebug.LogError("MonetizationData: failed to load " + inURL);
-		}
-	}
 
 	/// <summary>
 	/// The prompts take turns: each call gives the next one of the data, or null when there are

@@ -101,6 +101,19 @@ public class RsResourceManager
 		});
 	}
 
+	/// <summary>Loads an XML data file written by XmlSerializer for T and hands its object to inLoaded.</summary>
+	public static void LoadXml<T>(string inURL, Action<T> inLoaded)
+	{
+		Load(inURL, delegate(string url, RsResourceLoadEvent ev, float progress, object file)
+		{
+			if (ev != RsResourceLoadEvent.COMPLETE)
+				return;
+			using (StringReader reader = new StringReader((string)file))
+				inLoaded((T)new System.Xml.Serialization.XmlSerializer(typeof(T)).Deserialize(reader));
+			UtDebug.Log(typeof(T).Name + " loaded from " + url);
+		});
+	}
+
 	public static void Unload(string inURL)
 	{
 		AssetBundle bundle;

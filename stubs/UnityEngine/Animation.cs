@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
 	public class AnimationEvent
 	{
 		public float time;
@@ -17,7 +15,6 @@ namespace UnityEngine
 		internal List<AnimationEvent> mEvents = new List<AnimationEvent>();
 		// Settable in the stand-in so that builders can give placeholder clips a length.
 		public float length { get; set; } = 1;
-		public WrapMode wrapMode { get; set; }
 		public void AddEvent(AnimationEvent evt) { mEvents.Add(evt); }
 		internal override Object CloneAsset()
 		{
@@ -33,8 +30,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; internal set; }
 		public string name { get; internal set; }
 		public float time { get; set; }
-		public float speed { get; set; } = 1;
-		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip != null ? clip.length : 0; } }
 	}
 
@@ -42,8 +37,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		List<AnimationState> mStates = new List<AnimationState>();
 
 		public AnimationState this[string name] { get { return State(name); } }
@@ -56,7 +49,7 @@ namespace UnityEngine
 		}
 		AnimationState AddState(AnimationClip c, string name)
 		{
-			AnimationState s = new AnimationState { clip = c, name = name, wrapMode = c.wrapMode != WrapMode.Default ? c.wrapMode : wrapMode };
+			AnimationState s = new AnimationState { clip = c, name = name };
 			mStates.Add(s);
 			return s;
 		}
@@ -68,7 +61,6 @@ namespace UnityEngine
 		}
 		public AnimationClip GetClip(string name) { AnimationState s = State(name); return s != null ? s.clip : null; }
 
-		public bool isPlaying { get { return mStates.Exists(s => s.mPlaying); } }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
@@ -81,12 +73,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void Stop()
-		{
-			foreach (AnimationState s in mStates) Stop(s);
-		}
-		public void Stop(string name) { AnimationState s = State(name); if (s != null) Stop(s); }
 		static void Stop(AnimationState s)
 		{
 			s.mPlaying = false;
@@ -95,7 +81,7 @@ namespace UnityEngine
 
 		internal override void EngineAwake()
 		{
-			if (playAutomatically && clip != null && enabled) Play();
+			if (clip != null && enabled) Play();
 		}
 		internal override void AfterClone()
 		{
@@ -104,23 +90,17 @@ namespace UnityEngine
 			foreach (AnimationState s in old) AddState(s.clip, s.name);
 		}
 
-		// Advances the playing states; fires the events passed; a clip that is not looped stops at its end.
+		// Advances the playing states; fires the events passed; a clip stops at its end.
 		internal void Tick(float dt)
 		{
 			foreach (AnimationState s in mStates.ToArray())
 			{
 				if (!s.mPlaying || s.clip == null) continue;
-				float from = s.time, to = from + dt * s.speed, len = s.clip.length;
-				bool loops = s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong;
+				float from = s.time, to = from + dt;
 				s.time = to;
 				foreach (AnimationEvent e in s.clip.mEvents.ToArray())
 					if ((e.time > from || from == 0 && e.time >= 0) && e.time <= to + 1e-5f) Fire(e);
-				if (to >= len)
-				{
-					if (loops && len > 0) s.time = to % len;
-					else if (s.wrapMode != WrapMode.ClampForever) Stop(s);
-					else s.time = len;
-				}
+				if (to >= s.clip.length) Stop(s);
 			}
 		}
 

@@ -1,11 +1,11 @@
-// Part of the stand-in for the Unity engine: Application, Screen, Time, Caching and Debug.
+// Part of the stand-in for the Unity engine: Application, SystemInfo, Caching, SleepTimeout, Screen, Time and Debug.
 using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static string persistentDataPath { get { return World.W.PersistentDataPath; } }
 		public static int targetFrameRate { get { return World.W.TargetFrameRate; } set { World.W.TargetFrameRate = value; } }
-		public static string loadedLevelName { get { return World.W.LoadedLevelName; } }
 		public static bool isLoadingLevel { get { return World.W.LoadingLevel; } }
 		// The level loads at the end of the current frame (at once when called between frames).
 		public static void LoadLevel(string name) { World.LoadLevel(name); }
@@ -51,7 +50,7 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
 	// A fixed 1024 x 768 screen; the orientation is only remembered.
 	public static class Screen

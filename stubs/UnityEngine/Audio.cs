@@ -15,52 +15,29 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, mute;
 		public float volume = 1;
-		bool mPlaying, mPaused;
-		float mStart, mPausedAt, mOneShotEnd;
+		bool mPlaying;
+		float mStart;
 
 		public bool isPlaying
 		{
 			get
 			{
-				if (Time.time < mOneShotEnd) return true;
-				if (!mPlaying || mPaused || clip == null) return false;
+				if (!mPlaying || clip == null) return false;
 				return loop || Time.time - mStart < clip.length;
 			}
-		}
-		public float time
-		{
-			get
-			{
-				if (!mPlaying || clip == null) return 0;
-				float t = (mPaused ? mPausedAt : Time.time) - mStart;
-				return loop && clip.length > 0 ? t % clip.length : Mathf.Min(t, clip.length);
-			}
-			set { mStart = (mPaused ? mPausedAt : Time.time) - value; }
 		}
 		public void Play()
 		{
 			mPlaying = true;
-			mPaused = false;
 			mStart = Time.time;
 		}
-		public void Stop() { mPlaying = mPaused = false; }
-		public void Pause()
-		{
-			if (!mPlaying || mPaused) return;
-			mPaused = true;
-			mPausedAt = Time.time;
-		}
-		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1); }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale)
-		{
-			if (oneShot != null) mOneShotEnd = Mathf.Max(mOneShotEnd, Time.time + oneShot.length);
-		}
-		internal override void AfterClone() { mPlaying = mPaused = false; mOneShotEnd = 0; }
+		public void Stop() { mPlaying = false; }
+		internal override void AfterClone() { mPlaying = false; }
 		internal override void EngineAwake()
 		{
-			if (playOnAwake && clip != null && enabled) Play();
+			if (clip != null && enabled) Play();
 		}
 	}
 }

@@ -12,20 +12,16 @@ namespace UnityEngine
 		internal bool mKeep;        // DontDestroyOnLoad
 		Transform mTransform;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			mTransform = new Transform();
 			mTransform.mGameObject = this;
 			mComponents.Add(mTransform);
 			World.Register(this);
-			foreach (Type t in components) AddComponent(t);
 		}
 
-		public string tag { get; set; } = "Untagged";
 		public Transform transform { get { return mTransform; } }
-		public bool activeSelf { get { return mActiveSelf; } }
 		public bool activeInHierarchy
 		{
 			get { return mActiveSelf && (mTransform.mParent == null || mTransform.mParent.gameObject.activeInHierarchy); }
@@ -37,7 +33,6 @@ namespace UnityEngine
 			World.SyncTree(this);
 		}
 
-		public Component AddComponent(Type type) { return World.AddComponent(this, type); }
 		public T AddComponent<T>() where T : Component { return (T)World.AddComponent(this, typeof(T)); }
 		public Component AddComponent(string className)
 		{
@@ -47,7 +42,7 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: no component class named '" + className + "'");
 				return null;
 			}
-			return AddComponent(t);
+			return World.AddComponent(this, t);
 		}
 
 		public Component GetComponent(Type type)
@@ -100,7 +95,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		// An active scene object by name, or by a path "Parent/Child".
 		public static GameObject Find(string name)

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: MonoBehaviour with Invoke and coroutines, and the yield instructions.
+// Part of the stand-in for the Unity engine: MonoBehaviour with coroutines, and the yield instructions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +12,7 @@ namespace UnityEngine
 
 		public bool useGUILayout { get; set; } = true;
 
-		public void Invoke(string methodName, float time) { World.W.Invokes.Add(new World.InvokeEntry { Owner = this, Method = methodName, Due = Time.time + time }); }
-		public void CancelInvoke() { World.W.Invokes.RemoveAll(e => e.Owner == this); }
-		public void CancelInvoke(string methodName) { World.W.Invokes.RemoveAll(e => e.Owner == this && e.Method == methodName); }
-
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = World.FindMethod(GetType(), methodName);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
@@ -26,10 +20,9 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			IEnumerator e = (IEnumerator)World.Call(this, m, value, value != null);
-			return e == null ? null : StartCoroutine(e, methodName);
+			return StartCoroutine((IEnumerator)World.Call(this, m, null, false));
 		}
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!gameObject.activeInHierarchy)
@@ -37,20 +30,11 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { Owner = this, Name = methodName, Root = routine };
+			Coroutine c = new Coroutine { Owner = this };
 			c.Stack.Push(routine);
 			World.W.Coroutines.Add(c);
 			c.Advance();
 			return c;
-		}
-		public void StopCoroutine(string methodName) { Stop(c => c.Name == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Stop(c => c.Root == routine); }
-		public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
-		public void StopAllCoroutines() { Stop(c => true); }
-		void Stop(Predicate<Coroutine> which)
-		{
-			foreach (Coroutine c in World.W.Coroutines)
-				if (c.Owner == this && which(c)) c.Done = true;
 		}
 	}
 
@@ -72,8 +56,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour Owner;
-		internal string Name;
-		internal IEnumerator Root;
 		internal Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 		internal bool Done, AtEndOfFrame;
 		internal int ResumeFrame;

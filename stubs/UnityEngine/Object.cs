@@ -12,14 +12,14 @@ namespace UnityEngine
 
 		public virtual string name { get { return mName; } set { mName = value ?? ""; } }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public override bool Equals(object o) { Object x = o as Object; return (x != null || o == null) && this == x; }
+		public override bool Equals(object o) { Object x = o as Object; return ((object)x != null || o == null) && this == x; }
 		public override int GetHashCode() { return mId; }
 
-		// A destroyed object compares equal to null, as in Unity.
+		// A destroyed object compares equal to null, as in Unity; it still equals itself (so lists can remove it).
 		public static bool operator ==(Object a, Object b)
 		{
-			bool an = (object)a == null || a.mDestroyed, bn = (object)b == null || b.mDestroyed;
-			if (an || bn) return an && bn;
+			if ((object)a == null) return (object)b == null || b.mDestroyed;
+			if ((object)b == null) return a.mDestroyed;
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
@@ -27,8 +27,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return World.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Instantiate(original, position, rotation); }
-		public static void Destroy(Object obj) { World.Destroy(obj, 0); }
-		public static void Destroy(Object obj, float t) { World.Destroy(obj, t); }
+		public static void Destroy(Object obj) { World.Destroy(obj); }
 		public static void DestroyImmediate(Object obj) { World.DestroyNow(obj); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { World.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
@@ -41,7 +40,6 @@ namespace UnityEngine
 			Object[] all = FindObjectsOfType(type);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> res = new List<Object>();
@@ -65,9 +63,4 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
 }

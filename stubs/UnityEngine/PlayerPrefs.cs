@@ -1,6 +1,5 @@
 // Part of the stand-in for the Unity engine: PlayerPrefs, kept in <persistentDataPath>/PlayerPrefs.json.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -12,19 +11,11 @@ namespace UnityEngine
 		static string FilePath { get { return Path.Combine(World.W.PersistentDataPath, "PlayerPrefs.json"); } }
 
 		public static int GetInt(string key, int defaultValue = 0) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0)
-		{
-			object v;
-			if (!Prefs.TryGetValue(key, out v)) return defaultValue;
-			return v is float ? (float)v : v is int ? (int)v : defaultValue;
-		}
 		public static string GetString(string key, string defaultValue = "") { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 		static void Set(string key, object value) { Prefs[key] = value; Save(); }
 
 		public static void Save()
@@ -38,12 +29,6 @@ namespace UnityEngine
 				{
 					w.WritePropertyName(p.Key);
 					if (p.Value is int) w.WriteNumberValue((int)p.Value);
-					else if (p.Value is float)
-					{
-						// A float keeps a decimal point so that it reads back as a float.
-						string s = ((float)p.Value).ToString("R", CultureInfo.InvariantCulture);
-						w.WriteRawValue(s.Contains(".") || s.Contains("E") ? s : s + ".0");
-					}
 					else w.WriteStringValue((string)p.Value);
 				}
 				w.WriteEndObject();
@@ -58,13 +43,7 @@ namespace UnityEngine
 				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
 				{
 					if (p.Value.ValueKind == JsonValueKind.String) Prefs[p.Name] = p.Value.GetString();
-					else if (p.Value.ValueKind == JsonValueKind.Number)
-					{
-						string raw = p.Value.GetRawText();
-						int i;
-						if (raw.IndexOfAny(new[] { '.', 'e', 'E' }) < 0 && p.Value.TryGetInt32(out i)) Prefs[p.Name] = i;
-						else Prefs[p.Name] = p.Value.GetSingle();
-					}
+					else if (p.Value.ValueKind == JsonValueKind.Number) Prefs[p.Name] = p.Value.GetInt32();
 				}
 		}
 	}

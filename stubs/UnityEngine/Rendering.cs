@@ -9,22 +9,6 @@ namespace UnityEngine
 	// a screen point's z is the distance in front of the camera.
 	public class Camera : Behaviour
 	{
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (GameObject go in World.W.Objects)
-				{
-					if (go.mDestroyed || !go.activeInHierarchy) continue;
-					Camera c = go.GetComponent<Camera>();
-					if (c == null) continue;
-					if (go.tag == "MainCamera" || go.name == "Main Camera") return c;
-					if (first == null) first = c;
-				}
-				return first;
-			}
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			Vector3 c = transform.position;
@@ -35,31 +19,24 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(p.x - c.x + Screen.width / 2f, p.y - c.y + Screen.height / 2f, p.z - c.z);
 		}
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
 	}
 
 	// Colliders do not move anything; a trigger collider sends OnTriggerEnter when its bounds start to overlap another's.
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit();
 			float d;
-			if (!enabled || !bounds.IntersectRay(ray, out d) || d > maxDistance) return false;
-			hit.distance = d;
-			hit.point = ray.GetPoint(d);
-			hit.collider = this;
-			return true;
+			return bounds.IntersectRay(ray, out d) && d <= maxDistance;
 		}
 	}
 
 	// An axis-aligned box in world space (the object's rotation is not applied).
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 		public override Bounds bounds
 		{
@@ -67,14 +44,13 @@ namespace UnityEngine
 			{
 				Vector3 s = transform.lossyScale;
 				Vector3 sz = Vector3.Scale(size, s);
-				return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(Math.Abs(sz.x), Math.Abs(sz.y), Math.Abs(sz.z)));
+				return new Bounds(transform.position, new Vector3(Math.Abs(sz.x), Math.Abs(sz.y), Math.Abs(sz.z)));
 			}
 		}
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material mMaterial;
 		bool mOwnMaterial;
 		// As in Unity, the first use of material gives this renderer its own copy of the shared material.
@@ -88,7 +64,6 @@ namespace UnityEngine
 			}
 			set { mMaterial = value; mOwnMaterial = true; }
 		}
-		public Material sharedMaterial { get { return mMaterial; } set { mMaterial = value; mOwnMaterial = false; } }
 		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
 		internal override void AfterClone() { mOwnMaterial = false; }
 	}
@@ -96,13 +71,11 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
 		internal Material() { }
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			name = source.name;
 			mainTexture = source.mainTexture;
-			color = source.color;
 		}
 	}
 
@@ -113,7 +86,7 @@ namespace UnityEngine
 		public int height { get { return mHeight; } }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGBA32 = 4 }
 
 	// Pixels are kept in memory, row 0 at the bottom as in Unity.
 	public class Texture2D : Texture
@@ -128,9 +101,7 @@ namespace UnityEngine
 			this.format = format;
 			mPixels = new Color[width * height];
 		}
-		public Color[] GetPixels() { return (Color[])mPixels.Clone(); }
-		public Color[] GetPixels(int miplevel) { return GetPixels(); }
-		public void SetPixels(Color[] colors) { SetPixels(colors, 0); }
+		public Color[] GetPixels(int miplevel) { return (Color[])mPixels.Clone(); }
 		public void SetPixels(Color[] colors, int miplevel)
 		{
 			if (colors.Length != mPixels.Length) throw new ArgumentException("Texture2D.SetPixels: array size does not match the texture");
@@ -141,10 +112,6 @@ namespace UnityEngine
 			x = Mathf.Clamp(x, 0, mWidth - 1);
 			y = Mathf.Clamp(y, 0, mHeight - 1);
 			return mPixels[y * mWidth + x];
-		}
-		public void SetPixel(int x, int y, Color c)
-		{
-			if (x >= 0 && y >= 0 && x < mWidth && y < mHeight) mPixels[y * mWidth + x] = c;
 		}
 		// u, v in 0..1 across the texture, clamped at the edges.
 		public Color GetPixelBilinear(float u, float v)
@@ -157,14 +124,6 @@ namespace UnityEngine
 			return Color.Lerp(a, b, fy);
 		}
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int width, int height)
-		{
-			mWidth = width;
-			mHeight = height;
-			mPixels = new Color[width * height];
-			return true;
-		}
 		internal override Object CloneAsset()
 		{
 			Texture2D t = (Texture2D)base.CloneAsset();
@@ -232,7 +191,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	// Old particle system: no particles are simulated, so there are none to clear.
@@ -244,12 +202,11 @@ namespace UnityEngine
 
 	public struct WebCamDevice
 	{
-		public string name { get; internal set; }
 	}
 
 	// One camera on the device; capture is done by the services' camera stand-in.
 	public class WebCamTexture : Texture
 	{
-		public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Camera 0" } }; } }
+		public static WebCamDevice[] devices { get { return new[] { new WebCamDevice() }; } }
 	}
 }

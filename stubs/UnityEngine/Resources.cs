@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly string[] TextExtensions = { ".txt", ".xml", ".json", ".csv", ".bytes" };
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		// A prefab the host registered, else a file under <dataPath>/Resources, else a blank placeholder.
 		public static Object Load(string path, Type type)
 		{
@@ -67,7 +66,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		byte[] mBytes;
-		public TextAsset() { mBytes = new byte[0]; }
 		internal TextAsset(byte[] bytes) { mBytes = bytes; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(mBytes).TrimStart('\uFEFF'); } }
 	}

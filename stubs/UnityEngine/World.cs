@@ -14,18 +14,10 @@ namespace UnityEngine
 		internal static int sNextId;
 		internal const float FrameTime = 1f / 60f;
 
-		internal sealed class InvokeEntry
-		{
-			internal MonoBehaviour Owner;
-			internal string Method;
-			internal float Due;
-		}
-
 		// Objects and their lifetime
 		internal List<GameObject> Objects = new List<GameObject>();
 		internal List<Coroutine> Coroutines = new List<Coroutine>();
-		internal List<InvokeEntry> Invokes = new List<InvokeEntry>();
-		internal List<KeyValuePair<Object, float>> ToDestroy = new List<KeyValuePair<Object, float>>();
+		internal List<Object> ToDestroy = new List<Object>();
 		internal List<Component> Pending = new List<Component>();   // added while a builder runs
 		internal HashSet<(Collider, Collider)> Touching = new HashSet<(Collider, Collider)>();
 		internal int BuildDepth, PrefabDepth;
@@ -35,7 +27,7 @@ namespace UnityEngine
 		internal Dictionary<string, Action> Levels = new Dictionary<string, Action>();
 		internal Dictionary<string, Func<GameObject>> PrefabBuilders = new Dictionary<string, Func<GameObject>>();
 		internal Dictionary<string, Object> Loaded = new Dictionary<string, Object>();
-		internal string PendingLevel, LoadedLevelName = "";
+		internal string PendingLevel;
 		internal int LoadedLevel = -1;
 		internal bool LoadingLevel, InLoad;
 		// Time, device, settings
@@ -50,8 +42,7 @@ namespace UnityEngine
 		// Input
 		internal Vector3 MousePos;
 		internal bool[] Buttons = new bool[3], ButtonsLast = new bool[3], ButtonsDown = new bool[3], ButtonsUp = new bool[3];
-		internal HashSet<KeyCode> Keys = new HashSet<KeyCode>(), KeysLast = new HashSet<KeyCode>(), KeysDown = new HashSet<KeyCode>(), KeysUp = new HashSet<KeyCode>();
-		internal Touch[] Touches = new Touch[0];
+		internal HashSet<KeyCode> Keys = new HashSet<KeyCode>(), KeysLast = new HashSet<KeyCode>(), KeysUp = new HashSet<KeyCode>();
 		// GUI
 		internal List<GUI.Record> GuiFrame = new List<GUI.Record>(), GuiLast = new List<GUI.Record>();
 		internal string NextControlName;
@@ -248,7 +239,6 @@ namespace UnityEngine
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, Transform parent, List<Component> comps)
 		{
 			GameObject go = new GameObject(src.name);
-			go.tag = src.tag;
 			go.mActiveSelf = src.mActiveSelf;
 			map[src] = go;
 			map[src.transform] = go.transform;
@@ -276,7 +266,7 @@ namespace UnityEngine
 
 		static readonly object Skip = new object();
 
-		// Copies what Unity would serialize: public fields (not [NonSerialized]) and [SerializeField] ones;
+		// Copies what Unity would serialize: public fields (not [NonSerialized]);
 		// references into the cloned hierarchy point at the clones. Engine components copy all their fields.
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
@@ -295,7 +285,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			return f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0 || f.IsDefined(typeof(SerializeField), false);
+			return f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0;
 		}
 
 		static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
@@ -343,10 +333,9 @@ namespace UnityEngine
 
 		// ---- destruction ----
 
-		internal static void Destroy(Object obj, float delay)
+		internal static void Destroy(Object obj)
 		{
-			if (obj == null) return;
-			W.ToDestroy.Add(new KeyValuePair<Object, float>(obj, W.Time + delay));
+			if (obj != null) W.ToDestroy.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -373,7 +362,7 @@ namespace UnityEngine
 			foreach (Component c in comps)
 				if (c is MonoBehaviour && c.mAwoken && !c.mDestroyed) CallMessage((MonoBehaviour)c, "OnDestroy");
 			foreach (Component c in comps) c.mDestroyed = true;
-			if (comp != null) comp.gameObject.mComponents.Remove(comp);
+			if ((object)comp != null) comp.gameObject.mComponents.Remove(comp);
 			if (go != null)
 			{
 				foreach (Transform t in go.transform.Tree())
@@ -384,7 +373,6 @@ namespace UnityEngine
 				if (go.transform.mParent != null) go.transform.mParent.mChildren.Remove(go.transform);
 			}
 			obj.mDestroyed = true;
-			W.Invokes.RemoveAll(e => e.Owner.mDestroyed);
 		}
 
 		// ---- levels and prefabs ----
@@ -428,7 +416,6 @@ namespace UnityEngine
 			W.InLoad = true;
 			foreach (GameObject go in W.Objects.ToArray())
 				if (!go.mDestroyed && go.transform.mParent == null && !go.mKeep) DestroyNow(go);
-			W.LoadedLevelName = name;
 			W.LoadedLevel = W.LevelNames.IndexOf(name);
 			RunBuilder(W.Levels[name]);
 			W.LoadingLevel = false;
@@ -496,13 +483,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live())
 				if (b.mStarted && Runs(b)) CallMessage(b, "Update");
 			Triggers();
-			foreach (InvokeEntry e in W.Invokes.ToArray())
-			{
-				if (e.Due > W.Time + 1e-4f || !W.Invokes.Contains(e)) continue;
-				W.Invokes.Remove(e);
-				if (!e.Owner.mDestroyed && !CallMessage(e.Owner, e.Method))
-					Debug.LogError("Trying to Invoke method: " + e.Owner.GetType().Name + "." + e.Method + " couldn't be called.");
-			}
 			RunCoroutines(false);
 			foreach (GameObject go in W.Objects.ToArray())
 				if (!go.mDestroyed && go.activeInHierarchy)
@@ -520,12 +500,11 @@ namespace UnityEngine
 				}
 			W.GuiLast = W.GuiFrame;
 			RunCoroutines(true);
-			for (int round = 0; round < 10; round++)
+			for (int round = 0; round < 10 && W.ToDestroy.Count > 0; round++)
 			{
-				List<KeyValuePair<Object, float>> due = W.ToDestroy.FindAll(p => p.Value <= W.Time + 1e-4f);
-				if (due.Count == 0) break;
-				W.ToDestroy.RemoveAll(p => p.Value <= W.Time + 1e-4f);
-				foreach (KeyValuePair<Object, float> p in due) DestroyNow(p.Key);
+				List<Object> due = W.ToDestroy;
+				W.ToDestroy = new List<Object>();
+				foreach (Object o in due) DestroyNow(o);
 			}
 			W.Coroutines.RemoveAll(c => c.Done);
 			W.InFrame = false;
@@ -539,7 +518,7 @@ namespace UnityEngine
 			foreach (GameObject go in W.Objects)
 				if (!go.mDestroyed && go.activeInHierarchy)
 					foreach (Component c in go.mComponents)
-						if (c is Collider && ((Collider)c).enabled) all.Add((Collider)c);
+						if (c is Collider) all.Add((Collider)c);
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
