@@ -355,14 +355,9 @@ public class UiInterface : MonoBehaviour
 
 	public UiItem FindItem(string inName)
 	{
-		foreach (UiItem item in mItems)
-		{
-			if (item.GetName() == inName)
-				return item;
-			UiItem found = item.FindChildItem(inName);
-			if (found != null)
-				return found;
-		}
+		UiItem item = UiItem.FindIn(mItems, inName);
+		if (item != null)
+			return item;
 		foreach (UiMenu menu in mMenus)
 		{
 			UiItem found = menu != null ? menu.FindItem(inName) : null;

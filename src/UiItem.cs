@@ -147,11 +147,17 @@ public class UiItem
 	/// <summary>Finds a descendant by name (depth first).</summary>
 	public UiItem FindChildItem(string inName)
 	{
-		foreach (UiItem c in mChildren)
+		return FindIn(mChildren, inName);
+	}
+
+	/// <summary>Finds an item of inItems or one of their descendants by name (depth first).</summary>
+	public static UiItem FindIn(List<UiItem> inItems, string inName)
+	{
+		foreach (UiItem item in inItems)
 		{
-			if (c.GetName() == inName)
-				return c;
-			UiItem found = c.FindChildItem(inName);
+			if (item.GetName() == inName)
+				return item;
+			UiItem found = FindIn(item.mChildren, inName);
 			if (found != null)
 				return found;
 		}

@@ -106,15 +106,7 @@ public class UiMenu : MonoBehaviour, ITouchCallback
 
 	public UiItem FindItem(string inName)
 	{
-		foreach (UiItem item in mItems)
-		{
-			if (item.GetName() == inName)
-				return item;
-			UiItem found = item.FindChildItem(inName);
-			if (found != null)
-				return found;
-		}
-		return null;
+		return UiItem.FindIn(mItems, inName);
 	}
 
 	public UiItem GetSelectedItem() { return mSelectedItem; }
