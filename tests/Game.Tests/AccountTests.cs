@@ -37,7 +37,7 @@ public class AccountTests
 		Assert.Contains("BtnRegister  Button  \"Register\"  (disabled)", output);
 		Assert.Contains("BtnRegister  Button  \"Register\"\n", output.Replace("\r", ""));
 		Assert.Contains("ChildItem_Max  Button  \"Max\"", output);
-		Assert.True(game.Prefs().TryGetProperty("REM_USER_NAME", out _));
+		Assert.Equal("mom@example.com", TripleDES.DecryptUnicode(game.Prefs().GetProperty("REM_USER_NAME").GetString(), ProductConfig.pSecret));
 		Assert.Contains("mom@example.com", Server(game));
 
 		game.WriteFile("PlayerPrefs.json", "{}");
@@ -76,10 +76,10 @@ public class AccountTests
 		Assert.False(game.Prefs().TryGetProperty("REM_USER_NAME", out _));
 
 		game = WithParent(Parent.Replace("\"secret1\"", "\"secret1\",\"Deleted\":true"));
-		output = game.Run(LogIn("secret1", false, "click BtnOK", "wait 1", "look"));
-		Assert.Contains("AccountDeleted", output);
-		Assert.DoesNotContain("TxtMessage", output);
-		Assert.Contains("BtnLogin  Button  \"Log In\"\n", output.Replace("\r", ""));
+		string[] looks = game.Run(LogIn("secret1", false, "look", "click BtnOK", "wait 1", "look")).Split("BtnRegisterTab  Button");
+		Assert.Contains("TxtMessage  Label  \"This account has been deleted.\"", looks[1]);
+		Assert.DoesNotContain("TxtMessage", looks[2]);
+		Assert.Contains("BtnLogin  Button  \"Log In\"\n", looks[2].Replace("\r", ""));
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text.Json;
+using Xunit;
 
 // Starts the game through the host, as a user would, in a data folder of the test's own, and gives it commands.
 public class GameRun
@@ -46,4 +47,10 @@ public class GameRun
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		File.WriteAllText(path, text);
 	}
+}
+
+// Tests that run the game inside the test process share the engine's static world: one at a time.
+[CollectionDefinition("InProcess", DisableParallelization = true)]
+public class InProcessCollection
+{
 }

@@ -87,14 +87,16 @@ public class ParentsTests
 	public void AddingAPlayerNeedsTheParentsPasswordAndRegistersTheChild()
 	{
 		GameRun game = With();
-		string output = game.Run(LogIn("click BtnAddPlayer", "type TxtAuthorize secret1", "click BtnSubmit", "wait 1", "type TxtChildName Sam", "click BtnBoy", "click BtnYearDrop", "click YearItem_2019",
+		// The year menu lists the last years from this one; five years back is on its first page.
+		int year = System.DateTime.Now.Year - 5, last = System.DateTime.DaysInMonth(year, 2);
+		string output = game.Run(LogIn("click BtnAddPlayer", "type TxtAuthorize secret1", "click BtnSubmit", "wait 1", "type TxtChildName Sam", "click BtnBoy", "click BtnYearDrop", "click YearItem_" + year,
 			"click BtnDayDrop", "drag DayItem_2 0 1000", "click DayItem_31", "click BtnMonthDrop", "click MonthItem_2", "look", "click BtnAddPlayer", "wait 2", "click BtnPlayerName", "look"));
 		// The day follows the month: the 31st becomes February's last day.
 		Assert.Contains("TxtMonth  Label  \"February\"", output);
-		Assert.Contains("TxtDay  Label  \"28\"", output);
+		Assert.Contains("TxtDay  Label  \"" + last + "\"", output);
 		Assert.Contains("ChildItem_Sam  Button  \"Sam\"", After(output, "Register Child Successful"));
 		string server = Server(game);
-		Assert.Contains("\"Gender\": \"Boy\",\n      \"BirthDate\": \"2019-02-28\"", server.Replace("\r\n", "\n"));
+		Assert.Contains("\"Gender\": \"Boy\",\n      \"BirthDate\": \"" + year + "-02-" + last + "\"", server.Replace("\r\n", "\n"));
 	}
 
 	[Fact]

@@ -33,7 +33,6 @@ public class RideTests
 		GameRun game = Game("");
 		string output = Run(game, ToRide + "|look|click rider_2|click rider_1|click Ride_1|wait 1|click BtnHelp|look|click BtnBack|wait 2");
 
-
 		Assert.Matches("rider_1  Button  \"\"\\s+AniPlayer1  Button  \"\"\\s+rider_2  Button  \"\"\\s+AniPlayer1  Button  \"\"  \\(disabled\\)\\s+-  Texture  \"IcoLock\"", output);
 		Assert.DoesNotContain("PfRiderRobo", output);
 		Assert.Contains("RiderObjectLoaded", output.Substring(output.IndexOf("PfRiderZoe")));
@@ -103,7 +102,7 @@ public class RideTests
 	public void TheRideEndsWithStickersOnOfferAndOkSavesTheChosenOneOnce()
 	{
 		GameRun game = Game("");
-		string output = Run(game, Start + "|wait 60|look|click AniSticker1|click AniSticker2|click BtnOK|click BtnOK|wait 1");
+		string output = Run(game, Start + "|wait 62|look|click AniSticker1|click AniSticker2|click BtnOK|click BtnOK|wait 1");
 		string second = Regex.Match(output, "AniSticker2  Button  \"(\\w+)\"").Groups[1].Value;
 		string first = Regex.Match(output, "AniSticker1  Button  \"(\\w+)\"").Groups[1].Value;
 		string stickers = game.Prefs().GetProperty("PairData54322").GetString();
@@ -146,9 +145,15 @@ public class RideInProcessTests
 		}
 		TextWriter console = System.Console.Out;
 		System.Console.SetOut(mLog);
-		foreach (string command in commands)
-			mRunner.Execute(command);
-		System.Console.SetOut(console);
+		try
+		{
+			foreach (string command in commands)
+				mRunner.Execute(command);
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
 	}
 
 	static float Yaw(GameObject go)

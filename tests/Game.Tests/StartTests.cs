@@ -25,15 +25,22 @@ public class StartTests
 	}
 
 	[Fact]
-	public void MustUpgradeShowsTheDialogWhoseOkQuits()
+	public void MustUpgradeShowsTheDialogWhoseOkQuitsAndARecommendedOneGoesOn()
 	{
 		GameRun game = new GameRun();
 		game.WriteFile("server/ProductVersion.json", "{\"Newest\": \"2.0\", \"Lowest\": \"2.0\"}");
 		string output = game.Run("wait 5", "look", "click BtnOK");
 
-		Assert.Contains("You need to update the game", output);
-		Assert.Contains("OpenURL: market://details?id=com.LanvaNo.PSMadSlideFree", output);
-		Assert.Contains("Quit", output);
+		// The dialog waits for its OK, which opens the market link and quits.
+		Assert.Contains("TxtMessage  Label  \" You need to update the game in order to play\"\nBtnOK  Button  \"OK\"\n"
+			+ "OpenURL: market://details?id=com.LanvaNo.PSMadSlideFree\nQuit\n", output.Replace("\r", ""));
 		Assert.DoesNotContain("Level loaded: MainMenu", output);
+
+		game = new GameRun();
+		game.WriteFile("server/ProductVersion.json", "{\"Newest\": \"2.0\", \"Lowest\": \"1.0\"}");
+		output = game.Run("wait 5", "look", "click BtnOK", "wait 1");
+		int dialog = output.IndexOf("BtnOK  Button  \"OK\"");
+		Assert.InRange(dialog, 1, output.IndexOf("Level loaded: MainMenu"));
+		Assert.DoesNotContain("\nQuit", output.Replace("\r", ""));
 	}
 }

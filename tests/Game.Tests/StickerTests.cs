@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 
@@ -47,21 +48,24 @@ public class StickerTests
 	}
 
 	[Fact]
-	public void OnlyTheFreeThemeIsUnlockedAndSwipesSkipTheLockedPages()
+	public void LockedThemesShowTheLockAndSwipesSkipTheirPages()
 	{
+		// A member's child who bought Space (4003) has Farm and Space; Ocean stays locked, and the arrows need the full version.
 		GameRun game = new GameRun();
-		string output = Run(game, "drag 800,300 -400 0", "drag 200,300 400 0", "click BtnThemeOcean", "click BtnThemeArrowRight",
-			"wait 1", "look");
+		game.WriteFile("server/ServerState.json", "{\"Accounts\":[{\"UserID\":\"p1\",\"UserName\":\"dad@example.com\",\"Password\":\"secret1\",\"Member\":true},"
+			+ "{\"UserID\":\"c1\",\"ParentID\":\"p1\",\"UserName\":\"Zoe\"}]}");
+		game.WriteFile("PlayerPrefs.json", "{\"PairData54321\": \"<PairData><Pair Key=\\\"c1PURCHASED_ITEMS\\\">4003</Pair></PairData>\"}");
+		string output = game.Run("wait 6", "click BtnPlay", "wait 1", "click BtnLoginTab", "type TxtEditEmailLogin dad@example.com",
+			"type TxtEditPasswordLogin secret1", "click BtnLogin", "wait 2", "click ChildItem_Zoe", "click BtnPlay", "wait 3", "type TxtEditName Zoe",
+			"click BtnOK", "wait 3", "click BtnBack", "wait 3", "click BtnSticker", "wait 3", "click BtnThemeOcean", "click BtnThemeArrowRight",
+			"wait 1", "look", "drag 800,300 -400 0", "wait 1", "drag 200,300 400 0", "wait 1");
 
-		Assert.Contains("BtnThemeFarm  Texture  \"IcoThemeFarm\"\n", output);
+		Assert.Contains("BtnThemeSpace  Texture  \"IcoThemeSpace\"\n", output.Replace("\r", ""));
 		Assert.Contains("BtnThemeOcean  Texture  \"IcoThemeOcean\"  (disabled)", output);
-		Assert.Contains("BtnThemeSpace  Texture  \"IcoThemeSpace\"  (disabled)", output);
-		Assert.Equal(2, output.Split("-  Texture  \"IcoLocked\"  (disabled)").Length - 1);
-		Assert.Contains("BtnThemeArrowLeft  Button  \"<\"  (disabled)", output);
+		Assert.Single(output.Split("-  Texture  \"IcoLocked\"  (disabled)").Skip(1));
 		Assert.Contains("BtnThemeArrowRight  Button  \">\"  (disabled)", output);
-		Assert.DoesNotContain("Loading Sticker page 2", output);
-		Assert.DoesNotContain("Loading Sticker page 3", output);
-		Assert.DoesNotContain("locked stickerPage", output);
+		// Page 1; neither the locked theme nor the arrow loads a page; the swipes left and right pass over Ocean's page 2.
+		Assert.Equal(new[] { "1", "3", "1" }, Regex.Matches(output, "Loading Sticker page (\\d)").Select(m => m.Groups[1].Value));
 	}
 
 	[Fact]

@@ -3,12 +3,6 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Tests that run the game inside the test process share the engine's static world: one at a time.
-[CollectionDefinition("InProcess", DisableParallelization = true)]
-public class InProcessCollection
-{
-}
-
 // Issue 6: the full-version store, the gem store and more games.
 public class StoreTests
 {
@@ -29,7 +23,7 @@ public class StoreTests
 	public void TitleHoldOpensThePopupOnceAfterAReturnAndOfflineBuyShowsTheNoNetworkDialog()
 	{
 		GameRun game = new GameRun();
-		string output = game.Run("wait 6", "click PlayMovieBtn", "wait 5", "hold BtnBuyFullVersion 3.2", "look",
+		string output = game.Run("wait 6", "click PlayMovieBtn", "wait 7", "hold BtnBuyFullVersion 3.2", "look",
 			"net off", "click BtnBuyNow", "look", "click BtnOK", "click BtnClose", "look");
 
 		Assert.Contains("Store Visited", output);
@@ -40,19 +34,18 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void PopupOpensFromParentsLessonFilterAndPauseMenuAndClosesBackToEach()
+	public void PopupOpensFromParentsAndTheLessonFilterAndClosesBackToEach()
 	{
+		// Each opener takes its input back: the parents' screen opens the lessons, the lessons take a check.
+		// (The pause menu's store is in RideTests.)
 		GameRun game = new GameRun();
-		string parents = game.Run("wait 6", "hold BtnParent 3.2", "wait 0.5", "click BtnClose", "click BtnBuyFullVersion", "click BtnClose",
-			"click BtnLessons", "wait 1", "click BtnLock", "click BtnClose");
-		string pause = new GameRun().Run("net off", "wait 6", "click BtnPlay", "wait 8", "click BtnPlay", "wait 10", "click BtnScPause", "wait 1",
-			"hold StoreBtn 3.2", "click BtnClose");
+		string output = game.Run("wait 6", "hold BtnParent 3.2", "wait 0.5", "click BtnClose", "click BtnBuyFullVersion", "click BtnClose",
+			"click BtnLessons", "wait 1", "click BtnLock", "click BtnClose", "click BtnCheck", "click BtnClose", "wait 1");
 
-		Assert.Equal(2, Count(parents, "Store Visited"));
-		Assert.Contains("UiParents: OnIAPClosed", parents);
-		Assert.Contains("UiLessonSelection: OnIAPClosed", parents);
-		Assert.Contains("Store Visited", pause);
-		Assert.Contains("UiPauseDB: OnIAPClosed", pause);
+		Assert.Equal(2, Count(output, "Store Visited"));
+		Assert.Contains("Lesson Selection Menu", output.Substring(output.IndexOf("UiParents: OnIAPClosed")));
+		Assert.Contains("UiLessonSelection: OnIAPClosed", output);
+		Assert.Equal("False", Pair(game, "SELECTEDSubtraction"));
 	}
 
 	[Fact]

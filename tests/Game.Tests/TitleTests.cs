@@ -49,7 +49,7 @@ public class TitleTests
 		Assert.Contains("BtnYes  Button  \"Yes\"", looks[1]);
 		Assert.DoesNotContain("BtnOK", looks[1]);
 		Assert.DoesNotContain("TxtMessage", looks[2]);
-		Assert.Contains("Quit", looks[2]);
+		Assert.Contains("\nQuit\n", looks[2].Replace("\r", ""));
 	}
 
 	[Fact]
