@@ -16,19 +16,35 @@ using UnityEngine;
 /// </summary>
 public class RsResourceManager
 {
-	/// <summary>Runs the queued answers on the next frame.</summary>
+	/// <summary>Runs the queued answers on a later frame than the one they were queued in.</summary>
 	public class Runner : MonoBehaviour
 	{
 		internal List<Action> mQueue = new List<Action>();
+		internal List<Action> mNext = new List<Action>();
 
 		void Update()
 		{
-			if (mQueue.Count == 0)
-				return;
 			List<Action> now = mQueue;
 			mQueue = new List<Action>();
+			// As in Unity, an exception in one answer is logged and the others still run.
 			foreach (Action a in now)
-				a();
+			{
+				try
+				{
+					a();
+				}
+				catch (Exception e)
+				{
+					Debug.LogError("Exception: " + e);
+				}
+			}
+		}
+
+		void LateUpdate()
+		{
+			// What was queued during this frame is due from the next one.
+			mQueue.AddRange(mNext);
+			mNext.Clear();
 		}
 	}
 
@@ -57,10 +73,10 @@ public class RsResourceManager
 		get { GetRunner(); return mWorld; }
 	}
 
-	/// <summary>Runs inAction on the next frame.</summary>
+	/// <summary>Runs inAction on the next frame (the game's loads, and the outside services' answers).</summary>
 	internal static void CallLater(Action inAction)
 	{
-		GetRunner().mQueue.Add(inAction);
+		GetRunner().mNext.Add(inAction);
 	}
 
 	public static GameObject pLevelLoadingScreen

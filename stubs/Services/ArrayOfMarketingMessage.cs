@@ -19,7 +19,7 @@ public class ArrayOfMarketingMessage
 	// when the internet is off) and pIsReady turns true.
 	public static void GetMarketingMessages(MarketingMsgRequest inRequest)
 	{
-		ServiceRunner.Post(() =>
+		RsResourceManager.CallLater(() =>
 		{
 			bool lOnline = Application.internetReachability != NetworkReachability.NotReachable;
 			pMarketingMessageData = lOnline ? new ArrayOfMarketingMessage { MarketingMessages = ReadServed() } : null;

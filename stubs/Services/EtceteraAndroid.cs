@@ -24,7 +24,7 @@ public static class EtceteraAndroid
 	public static void promptToTakePhoto(int inWidth, int inHeight, string inName)
 	{
 		UtDebug.Log("EtceteraAndroid.promptToTakePhoto " + inWidth + "x" + inHeight + " " + inName);
-		ServiceRunner.Post(() =>
+		RsResourceManager.CallLater(() =>
 		{
 			string lPath = Path.Combine(Application.persistentDataPath, inName);
 			Directory.CreateDirectory(Application.persistentDataPath);

@@ -87,7 +87,7 @@ public class IAPManager : MonoBehaviour
 	// Asks for the product list; it goes to the objects on the message list on a later frame.
 	public void IAPInit(string[] inProductIDs)
 	{
-		ServiceRunner.Post(() =>
+		RsResourceManager.CallLater(() =>
 		{
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
@@ -112,7 +112,7 @@ public class IAPManager : MonoBehaviour
 	public void PurchaseProduct(string inProductID, int inQuantity)
 	{
 		UtDebug.Log("IAPManager: purchase " + inProductID + " x" + inQuantity);
-		ServiceRunner.Post(() =>
+		RsResourceManager.CallLater(() =>
 		{
 			if (mPaymentAllowed && GetPrice(inProductID) != null && Application.internetReachability != NetworkReachability.NotReachable)
 			{

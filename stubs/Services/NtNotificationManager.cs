@@ -44,7 +44,7 @@ public static class NtNotificationManager
 	public static void RegisterAppInstall()
 	{
 		string lInstallID = pInstallID;
-		ServiceRunner.Post(() =>
+		RsResourceManager.CallLater(() =>
 		{
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{

@@ -50,14 +50,14 @@ public static class WsWebService
 	// The token of this run of the game (set at log-in through SetToken).
 	static string pToken
 	{
-		get { return mTokenWorld == ServiceRunner.pWorld ? mToken : null; }
+		get { return mTokenWorld == RsResourceManager.pWorld ? mToken : null; }
 	}
 
 	// Answers on a later frame: ERROR when the internet is off or inWork returns mFailed, else
 	// COMPLETE with what inWork returns.
 	static void Answer(WsServiceType inType, WsServiceEventHandler inHandler, object inUserData, Func<WsServerState, object> inWork)
 	{
-		ServiceRunner.Post(() =>
+		RsResourceManager.CallLater(() =>
 		{
 			object lResult = mFailed;
 			if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -101,7 +101,7 @@ public static class WsWebService
 	public static void SetToken(string inToken)
 	{
 		mToken = inToken;
-		mTokenWorld = ServiceRunner.pWorld;
+		mTokenWorld = RsResourceManager.pWorld;
 	}
 
 	public static void CheckProductVersionV2(string inVersion, string inLocale, WsServiceEventHandler inHandler, object inUserData)
