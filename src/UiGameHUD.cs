@@ -36,31 +36,6 @@ public class UiGameHUD : UiInterface
 		mScoreText = FindItem("TxtScore");
 	}
 
-	public override void Start()
-	{
-		base.Start();
-	}
-
-	public override void Update()
-	{
-		base.Update();
-	}
-
-	public override void OnDestroy()
-	{
-		base.OnDestroy();
-	}
-
-	public override void ProcessClicked(UiItem item)
-	{
-		base.ProcessClicked(item);
-	}
-
-	public override void OnSliderChanged(UiSliderBar item, float newVal)
-	{
-		base.OnSliderChanged(item, newVal);
-	}
-
 	/// <summary>Shows the countdown and plays it once; OnAnimEnd follows, and _EventObject gets OnStartGame.</summary>
 	public virtual void StartCountDown()
 	{
