@@ -31,7 +31,8 @@ public class RideTests
 	public void RidersAndRidesAreListedOwnedFirstAndALockedRiderCannotBeSelected()
 	{
 		GameRun game = Game("");
-		string output = Run(game, ToRide + "|look|click rider_2|click rider_1|click Ride_1|wait 1|click BtnHelp|look|click BtnBack|wait 2");
+		// 17,212 is near the corner of rider_1's tile.
+		string output = Run(game, ToRide + "|look|click rider_2|click 17,212|click Ride_1|wait 1|click BtnHelp|look|click BtnBack|wait 2");
 
 		Assert.Matches("rider_1  Button  \"\"\\s+AniPlayer1  Button  \"\"\\s+rider_2  Button  \"\"\\s+AniPlayer1  Button  \"\"  \\(disabled\\)\\s+-  Texture  \"IcoLock\"", output);
 		Assert.DoesNotContain("PfRiderRobo", output);
