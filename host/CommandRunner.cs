@@ -127,7 +127,8 @@ public class CommandRunner
 			mOutput.WriteLine((r.Name == "" ? "-" : r.Name) + "  " + r.Kind + "  \"" + r.Text + "\"" + (r.Enabled ? "" : "  (disabled)") + (r.Color.a == 0 ? "  (transparent)" : ""));
 		foreach (AudioSource s in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
 			if (s.isPlaying)
-				mOutput.WriteLine("sound " + s.name + "  \"" + (s.clip != null ? s.clip.name : "") + "\"" + (s.mute ? " (muted)" : ""));
+				mOutput.WriteLine("sound " + s.name + "  \"" + (s.clip != null ? s.clip.name : "") + "\"" + (s.mute ? " (muted)" : "")
+					+ (s.volume < 1 ? "  (volume " + s.volume.ToString(CultureInfo.InvariantCulture) + ")" : ""));
 	}
 
 	// The control of that name drawn last in the last frame.

@@ -9,13 +9,14 @@ public static partial class Levels
 		EngineHost.RegisterLevel("Stickers", BuildStickers);
 		EngineHost.RegisterPrefab("PfStickerBook", () => BuildStickerBook("PfStickerBook").gameObject);
 		RegisterPrefabs("PfBkg", new string[] { "Farm", "Ocean", "Space" }, BuildStickerBackground);
-		EngineHost.RegisterPrefab("PfUiStickerAlbum", BuildStickerAlbum);
 	}
 
 	// The book is placed at z 1000; the camera looks at it from 10 in front (the depth the page code projects at),
-	// one world unit a screen pixel.
+	// one world unit a screen pixel. The album belongs to this level: each visit registers it anew, so that it is placed
+	// over that visit's book.
 	static void BuildStickers()
 	{
+		EngineHost.RegisterPrefab("PfUiStickerAlbum", BuildStickerAlbum);
 		Add<LoadStickerBook>("LoadStickerBook");
 		Add<PhotoManager>("PhotoManager");
 		Add<Camera>("Main Camera").transform.position = new Vector3(0, 0, 990);
@@ -79,15 +80,13 @@ public static partial class Levels
 		return bkg.gameObject;
 	}
 
-	// The album: the album screen over a sticker book of its own (no music: the level's book plays it), which its close
-	// button closes; the album's pages are its menu's items (layout UiStickerAlbum).
+	// The album: the album screen over the level's displayed sticker book, which its close button closes; the album's
+	// pages are its menu's items (layout UiStickerAlbum).
 	static GameObject BuildStickerAlbum()
 	{
-		StickerBook book = BuildStickerBook("PfUiStickerAlbum");
-		book._StickerMusic = null;
-		UiStickerAlbum album = StickerChild<UiStickerAlbum>(book, "UiStickerAlbum");
-		album._StickerBook = book;
+		UiStickerAlbum album = Prefab<UiStickerAlbum>("PfUiStickerAlbum");
+		album._StickerBook = (StickerBook)Object.FindObjectOfType(typeof(StickerBook));
 		Menu<UiStickerAlbumMenu>(album, new Rect(162, 110, 700, 480));
-		return book.gameObject;
+		return album.gameObject;
 	}
 }

@@ -568,10 +568,11 @@ namespace UnityEngine
 			if (!World.W.LevelNames.Contains(name)) World.W.LevelNames.Add(name);
 			World.W.Levels[name] = build;
 		}
+		// (Re)registers a prefab; any load of it already made is dropped.
 		public static void RegisterPrefab(string name, Func<GameObject> build)
 		{
 			World.W.PrefabBuilders[name] = build;
-			World.W.Loaded.Remove(name);
+			foreach (string key in World.W.Loaded.Keys.Where(k => k == name || k.StartsWith(name + "|")).ToList()) World.W.Loaded.Remove(key);
 		}
 		public static void Step() { World.Step(); }
 		public static void Run(float seconds)

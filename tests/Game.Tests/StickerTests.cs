@@ -139,13 +139,14 @@ public class StickerTests
 	public void TheAlbumPagesWithPrevAndNextAndCloseLeavesTheBook()
 	{
 		GameRun game = new GameRun();
-		string output = Run(game, "open PfUiStickerAlbum", "look", "click BtnNext", "look", "click BtnPrev", "look", "click BtnClose", "wait 3");
+		string output = Run(game, "open PfUiStickerAlbum", "look", "click BtnNext", "look", "click BtnPrev", "look", "click BtnClose", "wait 3", "look");
 		string[] looks = output.Split("BtnClose  Button  \"Close\"");
 
 		Assert.StartsWith("\nBtnPrev  Button  \"<\"\nBtnNext  Button  \">\"\nAlbumFarm", looks[1]);
 		Assert.StartsWith("\nBtnPrev  Button  \"<\"\nBtnNext  Button  \">\"\nAlbumOcean", looks[2]);
 		Assert.StartsWith("\nBtnPrev  Button  \"<\"\nBtnNext  Button  \">\"\nAlbumFarm", looks[3]);
 		Assert.Equal(2, output.Split("Level loaded: MainMenu").Length - 1);
+		Assert.Contains("sound MusicChannel  \"MenuMusic\"\n", output);
 	}
 
 	[Fact]
