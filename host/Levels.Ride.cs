@@ -29,7 +29,6 @@ public static partial class Levels
 		game._TrackManager = game.gameObject.AddComponent<TrackManager>();
 		game._MenuMusic = Placeholder<AudioClip>("MusicRideMenu");
 		game._CycleGoSound = Placeholder<AudioClip>("VOCycleGo");
-		game._SyncErrMsg = new LocaleString("Your coins could not be saved online.");
 		game._CycleController = BuildCycle("Cycle", false);
 
 		UiCycleHUD hud = Add<UiCycleHUD>("UiCycleHUD");

@@ -7,7 +7,7 @@ using UnityEngine;
 public class CycleGameManager : MonoBehaviour
 {
 	/// <summary>
-	/// Set by the parents' area so the title goes straight on to Play.
+	/// When set, the title clears it and goes straight on to Play once it is ready.
 	/// </summary>
 	public static bool _IsFromParentScreen = false;
 
@@ -16,7 +16,6 @@ public class CycleGameManager : MonoBehaviour
 	public GameObject _HUDObject;
 	public AudioClip _MenuMusic;
 	public AudioClip _CycleGoSound;
-	public LocaleString _SyncErrMsg;
 	/// <summary>
 	/// Distance ridden so far along the track.
 	/// </summary>

@@ -25,11 +25,6 @@ public class CycleProjectile : MonoBehaviour
 
 	float mAge = 0.0f;
 
-	public virtual void Start()
-	{
-		PrProjectileManager.AddProjectile(gameObject);
-	}
-
 	public virtual void Update()
 	{
 		transform.position += transform.rotation * Vector3.forward * (_Speed * Time.deltaTime);

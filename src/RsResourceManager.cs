@@ -35,7 +35,7 @@ public class RsResourceManager
 				}
 				catch (Exception e)
 				{
-					Debug.LogError("Exception: " + e);
+					UtDebug.LogError("Exception: " + e);
 				}
 			}
 		}

@@ -31,7 +31,6 @@ public class UiInterface : MonoBehaviour
 	public List<UiMenu> mMenus = new List<UiMenu>();
 	protected bool mInteractive = true;
 	protected bool mDisabled = false;
-	protected Vector2 mSize;
 
 	static List<UiInterface> mInterfaces = new List<UiInterface>();
 	static Texture2D mExclusiveMask;
@@ -429,9 +428,9 @@ public class UiInterface : MonoBehaviour
 		_Pos = new Vector2(x, y);
 	}
 
+	/// <summary>The framework keeps no size for an interface: its items are placed from _Pos.</summary>
 	public void SetWidthHeight(float w, float h)
 	{
-		mSize = new Vector2(w, h);
 	}
 
 	/// <summary>Screen pixels per layout unit (the layout is made for _ScreenHorRes x _ScreenVerRes).</summary>

@@ -15,7 +15,6 @@ public class WsServerState
 		public string UserName;			// a parent's e-mail, a child's or guest's name
 		public string Password;
 		public string Name;				// the player name given at a parent's registration
-		public string Culture;
 		public bool Activated = true;	// false: the parent logs in as not yet authorized
 		public bool Deleted;			// true: the parent's account was deleted; its log-in is refused
 		public string Gender;

@@ -142,7 +142,6 @@ public static class WsWebService
 				WsServerState.Account lParent = s.AddAccount(null, inEmail);
 				lParent.Password = inPassword;
 				lParent.Name = inChildName.Trim();
-				lParent.Culture = inCulture;
 				s.AddAccount(lParent.UserID, lParent.Name);
 				s.Save();
 			}
