@@ -36,6 +36,7 @@ public class RideTests
 
 		Assert.Matches("rider_1  Button  \"\"\\s+AniPlayer1  Button  \"\"\\s+rider_2  Button  \"\"\\s+AniPlayer1  Button  \"\"  \\(disabled\\)\\s+-  Texture  \"IcoLock\"", output);
 		Assert.DoesNotContain("PfRiderRobo", output);
+		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("RiderObjectLoaded", output.Substring(output.IndexOf("PfRiderZoe")));
 		Assert.Contains("RideObjectLoaded Load : RS_DATA/RideTube.unity3d/PfRideTube", output);
 		Assert.Contains("sound VOChannel  \"VOCharSelect\"", output);
