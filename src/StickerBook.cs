@@ -197,8 +197,8 @@ public class StickerBook : MonoBehaviour
         GoToNextPage();
         RsResourceManager.DestroyLoadScreen();
         OnLoadingScreenDestroyed();
-        // Reaching this line sets _Ready but leaves the flags as they are, so the setup below runs
-        // again on every later frame.
+        // InitThemes has cleared _UnlockedThemes, so the check at the top stops this setup from
+        // running again on later frames.
         _Ready = true;
         // No ad is shown when the book was opened from inside the game.
         if (!_FromInGame)
@@ -327,7 +327,7 @@ public class StickerBook : MonoBehaviour
 
             // If page is locked, go to previous page
             // Stop at the first page
-            if (pageNo <= 0)
+            if (pageNo <= 1)
             {
                 break;
             }
@@ -363,11 +363,10 @@ public class StickerBook : MonoBehaviour
     public void StickerBundlesLoaded(string inURL, RsResourceLoadEvent inEvent,
                     float inProgress, object inFile)
     {
-        if (inEvent == RsResourceLoadEvent.COMPLETE)
+        // A bundle that fails counts as answered too, so the book does not wait for it forever.
+        if (inEvent == RsResourceLoadEvent.COMPLETE || inEvent == RsResourceLoadEvent.ERROR)
         {
             mStickerBundleCount++;
-            // Only COMPLETE events count; a bundle that never completes keeps the book waiting
-            // forever.
             if (mStickerBundleCount == mStickerTotalCount)
             {
                 mStickerBundlesReady = true;

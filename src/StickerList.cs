@@ -78,7 +78,8 @@ public class StickerList
     {
         mPairData = pData;
 
-        // Both checks only log, so a null PairData still throws at the KeyExists call below.
+        // Both checks only log; a null PairData then starts an empty book, as when no list was
+        // ever saved, and Save stores nothing.
         if (mPairData == null)
         {
             UtDebug.LogError("PairData is null");
@@ -91,7 +92,7 @@ public class StickerList
 
         // The count key marks whether a sticker list was ever saved; without it the player starts
         // with an empty book.
-        if (mPairData.KeyExists(mXMLKeyName + "Count"))
+        if (mPairData != null && mPairData.KeyExists(mXMLKeyName + "Count"))
         {
             // Chunks are concatenated in index order, the reverse of the split in Save. A count of
             // -1 or 0 leaves the data empty, and deserializing an empty string throws.
@@ -319,17 +320,17 @@ public class StickerList
 
     /// <summary>
     /// Converts the working lists back into arrays on mStickerList, serializes them to XML, and
-    /// stores the XML in chunks. PairDataLoaded must have run first, or mStickerList and mPairData
-    /// are null.
+    /// stores the XML in chunks. Nothing is stored until PairDataLoaded has been given a PairData.
     /// </summary>
     public static void Save()
     {
+        if (mPairData == null)
+            return;
         foreach (StickerPageInfoEdit sp in mStickerPages)
         {
             foreach (StickerInfo s in sp.Stickers)
             {
-                // Matches the first bundle whose name occurs anywhere in the sticker name, so the
-                // order of bundles decides which one wins when names overlap.
+                // Matches the bundle whose name, then a slash, begins the sticker name.
                 StickerBundle b = GetStickerBundle(s.StickerName);
                 if (b == null)
                 {
@@ -455,13 +456,14 @@ public class StickerList
     }
 
     /// <summary>
-    /// Substring match, not equality, because StickerName is the full bundle/sticker path.
+    /// Prefix match up to the slash, not equality, because StickerName is the full bundle/sticker
+    /// path; a bundle whose name only begins another's does not match.
     /// </summary>
     private static StickerBundle GetStickerBundle(string StickerName)
     {
         foreach (StickerBundle sb in mStickerBundles)
         {
-            if (StickerName.Contains(sb.BundleName))
+            if (StickerName.StartsWith(sb.BundleName + "/"))
             {
                 return sb;
             }

@@ -268,9 +268,9 @@ public class StickerPage : MonoBehaviour
 
             RaycastHit hit;
 
-            // Checks stickers in the order they were added and stops at the first hit, so only one
-            // sticker is picked per press.
-            for (int index = 0; index < mStickers.Count; index++)
+            // Checks the newest sticker first, the one drawn on top, and stops at the first hit, so
+            // only one sticker is picked per press.
+            for (int index = mStickers.Count - 1; index >= 0; index--)
             {
 
                 if (mStickers[index].go.collider.Raycast(mRay, out hit, 20.0f))

@@ -156,7 +156,7 @@ public class StickerTests
 		string[] names = { "StkCow", "StkBarn", "StkTractor", "StkFish", "StkWhale", "StkShell", "StkRocket", "StkPlanet", "StkAlien" };
 		string list = "<StkrLst><StkrPgInf><PgNm>INVENTORY</PgNm>"
 			+ string.Concat(names.Select((n, i) => "<Stkrs><Nw>0</Nw><Pos><x>0</x><y>0</y><z>0</z></Pos><SN>" + n + "</SN><BI>" + (i / 3) + "</BI></Stkrs>"))
-			+ "</StkrPgInf><StkrBdls><BI>0</BI><BN>RS_DATA/StkFarm.unity3d</BN></StkrBdls><StkrBdls><BI>1</BI><BN>RS_DATA/StkOcean.unity3d</BN></StkrBdls>"
+			+ "</StkrPgInf><StkrBdls><BI>3</BI><BN>RS_DATA/StkFarm</BN></StkrBdls><StkrBdls><BI>0</BI><BN>RS_DATA/StkFarm.unity3d</BN></StkrBdls><StkrBdls><BI>1</BI><BN>RS_DATA/StkOcean.unity3d</BN></StkrBdls>"
 			+ "<StkrBdls><BI>2</BI><BN>RS_DATA/StkSpace.unity3d</BN></StkrBdls></StkrLst>";
 		XElement pairs = new XElement("PairData", new XElement("Pair", new XAttribute("Key", "STICKERLISTCount"), "2"),
 			new XElement("Pair", new XAttribute("Key", "STICKERLIST0"), list.Substring(0, 500)),
@@ -170,6 +170,8 @@ public class StickerTests
 
 		// With the starter stickers, twelve take more than one 2000-character value; the next run joins them again.
 		Assert.True(int.Parse(Pair(game, 54322, "STICKERLISTCount")) > 1);
+		// Bundle 3, listed before the farm bundle, has a name that begins the farm bundle's: the cow keeps bundle 0.
+		Assert.Matches("<SN>StkCow</SN>\\s*<BI>0</BI>", Stickers(game));
 		output = Run(game, "click BtnBack", "wait 3");
 		Assert.DoesNotContain("Exception", output);
 		foreach (string name in names.Concat(new[] { "StkSun", "StkStar", "StkBalloon" }))
