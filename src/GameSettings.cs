@@ -655,7 +655,8 @@ public class GameSettings : MonoBehaviour
 	public void AllRidesUpdated(bool success, object inUserData)
 	{
 		UtDebug.Log("all rides updated");
-		pInstance.pPairData.SetValue("RIDES_TO_SYNC", string.Empty);
+		if(success)
+			pInstance.pPairData.SetValue("RIDES_TO_SYNC", string.Empty);
 	}
 	
 	// sync rides from online info to local rides

@@ -38,8 +38,9 @@ public class UIMoreGamesScroll : UiControlInputScrollMenu {
         if (mIsItemPressed)
         {
             // Input.mousePosition has its origin at the bottom-left, so y is flipped to a top-down
-            // GUI-style coordinate.
+            // GUI-style coordinate, then scaled to GUI units like the press rectangle.
             var vec = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+            vec = ScreenToGUIPoint(vec);
 
             if (mMouseRect.Contains(vec) == false)
             {

@@ -102,8 +102,11 @@ public class UiInventory : UiInterface, ITouchCallback
 		isDataCopied=false;
 		TouchManager.AddListener(this, 20);
 		
-		// At this point the lists may still be the inspector-assigned ones; Update repeats the
-		// lock query once store data is ready and the arrays are resized.
+		// At this point the lists may still be the inspector-assigned ones, so the lock arrays are
+		// sized to them; Update repeats the lock query once store data is ready and the arrays are
+		// resized.
+		mRiderUnLocked = new bool[_RiderDataList.Length];
+		mRideUnLocked = new bool[_RideDataList.Length];
 		GetItemLockInfo(); //Get Item Info and lock/unlock
         UpdateItemLockInfo();
 
@@ -268,18 +271,18 @@ public class UiInventory : UiInterface, ITouchCallback
     }
 
     /// <summary>
-    /// Only clears the disabled state; nothing here re-disables an item, so locking happens when
-    /// the items are built.
+    /// Only clears the disabled state of items already built; nothing here re-disables an item, so
+    /// locking happens when the items are built.
     /// </summary>
     public void UpdateItemLockInfo(){
         for(int i = 0; i < _RiderDataList.Length; i++)
         {
-            if(mRiderUnLocked[i])
+            if(mRiderUnLocked[i] && mRiderItems != null)
                 mRiderItems[i].FindChildItem("AniPlayer1").SetDisabled(false);
         }
         for(int i = 0; i < _RideDataList.Length; i++)
         {
-            if(mRideUnLocked[i])
+            if(mRideUnLocked[i] && mRideItems != null)
                 mRideItems[i].FindChildItem("AniPlayer1").SetDisabled(false);
         }
     }
@@ -553,11 +556,13 @@ public class UiInventory : UiInterface, ITouchCallback
 	}
 	
 	/// <summary>
-	/// Uses mSelectedRide at completion time, not at request time, so the loaded bundle is read
-	/// under the newest selection.
+	/// Uses mSelectedRide at completion time; the load of an earlier pick, whose bundle is not the
+	/// newest selection's, is left for the newest pick's own load.
 	/// </summary>
 	public void RideObjectLoaded(string inURL, RsResourceLoadEvent inEvent, float inProgress, object inFile)
 	{
+		if (inURL != GetBundlePath(_RideDataList[mSelectedRide]._AssetName))
+			return;
         if (inEvent == RsResourceLoadEvent.COMPLETE)
         {
 			string modelname = _RideDataList[mSelectedRide]._AssetName;
@@ -586,6 +591,9 @@ public class UiInventory : UiInterface, ITouchCallback
 	
 	public void RiderObjectLoaded(string inURL, RsResourceLoadEvent inEvent, float inProgress, object inFile)
 	{
+		// As for the ride: only the newest pick's load is used.
+		if (inURL != GetBundlePath(_RiderDataList[mSelectedRider]._AssetName))
+			return;
 		if (inEvent == RsResourceLoadEvent.COMPLETE)
 		{
 			string modelname = _RiderDataList[mSelectedRider]._AssetName;

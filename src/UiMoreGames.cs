@@ -205,8 +205,8 @@ public class UiMoreGames : UiInterface
                     // Wraps past the last entry back to 0; the loop runs at most Length steps, so
                     // when no entry has a first icon it stops on whichever index it reached.
                     mCurrentApp = mCurrentApp >= mMoreGamesInfo.Length ? 0 : mCurrentApp;
-                    // Only the first frame is checked; an entry with no anim icons has a null
-                    // _IconTex and would throw here.
+                    // Only the first frame is checked; an entry with no anim icons has an empty
+                    // one and is skipped.
                     if (mMoreGamesInfo[mCurrentApp]._IconTex[0] != null)
                     {
                         break;
@@ -283,12 +283,13 @@ public class UiMoreGames : UiInterface
                 for (int i = 0; i < lArrayLength; i++)
                 {
                     App lApp = lAppObj[i];
-                    // With no anim icons the GameInfo is never created, so the writes below this
-                    // block would hit a null entry.
+                    // With no anim icons the entry keeps one empty frame, which the icon cycling
+                    // skips.
+                    mMoreGamesInfo[i] = new GameInfo();
+                    mMoreGamesInfo[i]._IconTex = new Texture[1];
                     if (lApp._AnimIcons != null)
                     {
                         int lIconsLength = lApp._AnimIcons._IconNames.Length;
-                        mMoreGamesInfo[i] = new GameInfo();
                         mMoreGamesInfo[i]._IconTex = new Texture[lIconsLength];
 
                         for (int j = 0; j < lIconsLength; j++)

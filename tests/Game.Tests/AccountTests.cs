@@ -142,10 +142,13 @@ public class AccountTests
 		Assert.Contains("Loading level GameScene", output);
 		Assert.Contains("\"DisplayName\": \"Zoey\"", Server(game));
 
-		output = game.Run(LogIn("secret1", false, "click ChildItem_Zoe", "click BtnPlay", "wait 3"));
+		// Back at the title offline, the rides fail to reach the child's online inventory and stay to sync.
+		output = game.Run(LogIn("secret1", false, "click ChildItem_Zoe", "click BtnPlay", "wait 3", "net off", "click BtnBack", "wait 2"));
 		Assert.Contains("username = Zoey", output);
 		Assert.DoesNotContain("PfUiIsername", output);
 		Assert.Contains("Loading level GameScene", output);
+		Assert.Contains("SET_COMMON_INVENTORY ERROR", output);
+		Assert.Contains("RIDES_TO_SYNC\">3001,3002", game.Prefs().GetProperty("PairData54321").GetString());
 	}
 
 	[Fact]
