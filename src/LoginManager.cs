@@ -641,6 +641,7 @@ public class LoginManager : MonoBehaviour
 				}
 				case WsServiceEvent.ERROR:
 				{
+					GameSettings.pInstance.ShowLoadingGears( false );
 					if( mMessageObject != null )
 					{
 						mMessageObject.SendMessage( "OnServiceEvent_RegisterChild_Error" , null, SendMessageOptions.DontRequireReceiver );

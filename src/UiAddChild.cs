@@ -211,7 +211,7 @@ public class UiAddChild : UiInterface
             if (UtUtilities.IsConnectedToWWW() == true)
             {
 			// Input stays disabled until a dialog closes through OnDBClose or the service reply
-			// calls SetInteractive.
+			// enables it again.
 			SetDisabled(true);
 			string child_name = mTxtChildName.GetText().Trim();
 			string gender = "Boy";
@@ -362,12 +362,13 @@ public class UiAddChild : UiInterface
                 {
                     UtUtilities.Alert(LoginManager.GetStrings()._NoNetworkTitleMsg._Text,
                             LoginManager.GetStrings()._NoNetworkMsg._Text);
+                    SetDisabled(false);
                 }
 			}
 			else
 			{
 				AnalyticAgent.LogEvent("Error", "Register Child:" + result);
-				SetInteractive(true);
+				SetDisabled(false);
 				
 				// Other failure codes only re-enable input and show no dialog.
 				switch(result)
@@ -399,7 +400,7 @@ public class UiAddChild : UiInterface
 		}
 		else
 		{
-			SetInteractive(true);
+			SetDisabled(false);
 			Debug.LogError("WEB SERVICE CALL Child Registration reture empty!!!");
 		}
 	}
@@ -408,7 +409,7 @@ public class UiAddChild : UiInterface
 	public void OnServiceEvent_RegisterChild_Error(object inObject)
 	{
 		Debug.LogError("REGISTER FAILED");
-		SetInteractive(true);
+		SetDisabled(false);
 	}
 	
 	//------------------------------------------------------------------------------
@@ -418,14 +419,16 @@ public class UiAddChild : UiInterface
 		{
 			AnalyticAgent.LogEvent("Login Parent Successful");
 			ArrayList list = (ArrayList)inObject;
-			// For a first child, list[3] becomes the new parent info; on success this form just
-			// closes instead of going back to the parents screen.
+			// For a first child, list[3] becomes the new parent info; on success this form
+			// closes back to the parents screen, which lists the new child.
 			if(mChildLst.Count == 1 && mIsChildAdded)
 			{
 				LoginManager.pInstance.pParentInfo = (ParentLoginInfo)list[3];
 				if(LoginManager.pInstance.pParentInfo != null && LoginManager.pInstance.pParentInfo.LoginStatus == MembershipUserStatus.Success)
 				{
 					SetVisibility(false);
+					ObjRefManager.pInstance._UiParents.SetVisibility(true);
+					ObjRefManager.pInstance._UiParents.ShowButtons(true);
 					return;
 				}	
 			}

@@ -151,7 +151,8 @@ public class UiParents : UiInterface
         SnChannel.SetGlobalVolumeReduction("VO_Pool", "VOChannel", GameSettings.pInstance._GlobalVolumeReduction);
         // Clears held input so a press made on the previous screen does not act on this one.
         Input.ResetInputAxes();
-        // Lets Update show the ad again on each new visit.
+        // Lets Update check for a prompt and show the ad again on each new visit.
+        mMsgShown = false;
         mShowAd = false;
     }
 
@@ -298,8 +299,8 @@ public class UiParents : UiInterface
                 if (UtUtilities.IsConnectedToWWW())
                 {
                     ShowLoadingGears(true);
-                    // Sends only the credits gained in play, not the stored total that is on
-                    // display.
+                    // Sends the stored total that is on display: CreditsGained reads the user's key,
+                    // where UpdatedCreditsEarned folded the guest coins in.
                     int coins = CycleGameManager.CreditsGained();
                     AddMoney(coins);
                     // Disabled while the request runs; the error handler enables it again.
@@ -527,10 +528,9 @@ public class UiParents : UiInterface
             {
                 string lastPlayedChild = LoginManager.pInstance.GetLastPlayedChildName();
 
-                if (lastPlayedChild == string.Empty)
+                if (lastPlayedChild == string.Empty && LoginManager.pInstance.pParentInfo.ChildList.Length > 0)
                 {
-                    // With no last-played name the first child is used; an empty child list would
-                    // throw here.
+                    // With no last-played name the first child is used, when there is one.
                     lastPlayedChild = LoginManager.pInstance.pParentInfo.ChildList[0].UserName;
                 }
                 SetSelectedChild(lastPlayedChild);

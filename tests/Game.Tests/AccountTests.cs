@@ -149,12 +149,17 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void AParentWithNoChildGetsTheNoChildMessage()
+	public void AParentWithNoChildGetsTheNoChildMessageAndAddsOneInTheParentsArea()
 	{
 		GameRun game = WithParent("{\"Accounts\":[{\"UserID\":\"p1\",\"UserName\":\"dad@example.com\",\"Password\":\"secret1\"}]}");
-		string output = game.Run(LogIn("secret1", false, "look"));
+		string output = game.Run(LogIn("secret1", false, "look", "click BtnOK", "wait 1", "click BtnClose", "wait 1", "click BtnClose", "wait 1",
+			"hold BtnParent 3.2", "wait 1", "click BtnClose", "click BtnAddPlayer", "type TxtAuthorize secret1", "click BtnSubmit", "wait 1", "type TxtChildName Sam",
+			"click BtnYearDrop", "click YearItem_" + (System.DateTime.Now.Year - 5), "click BtnMonthDrop", "click MonthItem_3", "click BtnDayDrop", "click DayItem_3",
+			"click BtnAddPlayer", "wait 3", "look"));
 
 		Assert.Contains("There are no players in this account yet.", output);
+		// As the message says, a player is added in the parents' area, which then lists it.
+		Assert.Contains("TxtPlayerName  Label  \"Sam\"", output);
 	}
 
 	[Fact]

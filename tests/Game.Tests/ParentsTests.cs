@@ -89,8 +89,11 @@ public class ParentsTests
 		GameRun game = With();
 		// The year menu lists the last years from this one; five years back is on its first page.
 		int year = System.DateTime.Now.Year - 5, last = System.DateTime.DaysInMonth(year, 2);
-		string output = game.Run(LogIn("click BtnAddPlayer", "type TxtAuthorize secret1", "click BtnSubmit", "wait 1", "type TxtChildName Sam", "click BtnBoy", "click BtnYearDrop", "click YearItem_" + year,
+		// The network drops during a first try; the form takes input again for the next.
+		string output = game.Run(LogIn("click BtnAddPlayer", "type TxtAuthorize secret1", "click BtnSubmit", "wait 1", "type TxtChildName Sam", "hold BtnAddPlayer 0", "net off", "wait 1", "net on",
+			"click BtnBoy", "click BtnYearDrop", "click YearItem_" + year,
 			"click BtnDayDrop", "drag DayItem_2 0 1000", "click DayItem_31", "click BtnMonthDrop", "click MonthItem_2", "look", "click BtnAddPlayer", "wait 2", "click BtnPlayerName", "look"));
+		Assert.Contains("REGISTER_CHILD ERROR", output);
 		// The day follows the month: the 31st becomes February's last day.
 		Assert.Contains("TxtMonth  Label  \"February\"", output);
 		Assert.Contains("TxtDay  Label  \"" + last + "\"", output);
