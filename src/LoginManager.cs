@@ -448,6 +448,7 @@ public class LoginManager : MonoBehaviour
 				}
 				case WsServiceEvent.ERROR:
 				{
+					GameSettings.pInstance.ShowLoadingGears( false );
 					if( mMessageObject != null )
 					{
 						mMessageObject.SendMessage( "OnServiceEvent_LogoffParent_Error", lList, SendMessageOptions.DontRequireReceiver );
@@ -497,6 +498,7 @@ public class LoginManager : MonoBehaviour
 				}
 				case WsServiceEvent.ERROR:
 				{
+					GameSettings.pInstance.ShowLoadingGears( false );
 					if( mMessageObject != null )
 					{
 						mMessageObject.SendMessage("OnServiceEvent_LoginChild_Error" , null, SendMessageOptions.DontRequireReceiver );
@@ -607,6 +609,7 @@ public class LoginManager : MonoBehaviour
 				}
 				case WsServiceEvent.ERROR:
 				{
+					GameSettings.pInstance.ShowLoadingGears( false );
 					if( mMessageObject != null )
 					{
 						mMessageObject.SendMessage( "OnServiceEvent_AuthenticateUser_Error", inObject, SendMessageOptions.DontRequireReceiver );
@@ -666,6 +669,18 @@ public class LoginManager : MonoBehaviour
 							mMessageObject.SendMessage( "OnServiceEvent_RecoverPassword_Complete", inObject, SendMessageOptions.DontRequireReceiver );
 						}
 					}
+					else if( mMessageObject != null )
+					{
+						mMessageObject.SendMessage( "OnServiceEvent_RecoverPassword_Error", null, SendMessageOptions.DontRequireReceiver );
+					}
+					break;
+				}
+				case WsServiceEvent.ERROR:
+				{
+					if( mMessageObject != null )
+					{
+						mMessageObject.SendMessage( "OnServiceEvent_RecoverPassword_Error", null, SendMessageOptions.DontRequireReceiver );
+					}
 					break;
 				}
 			}
@@ -674,11 +689,6 @@ public class LoginManager : MonoBehaviour
 
 	void SetGameCurrencyServiceEventHandler( WsServiceType inType, WsServiceEvent inEvent, float inProgress ,System.Object inObject,System.Object inUserData )
 	{
-		if( inEvent != WsServiceEvent.COMPLETE )
-		{
-			return;
-		}
-
 		if( inType == WsServiceType.SET_GAME_CURRENCY )
 		{
 			switch( inEvent )

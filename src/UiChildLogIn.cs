@@ -209,13 +209,18 @@ public class UiChildLogIn : UiInterface
 	public void OnServiceEvent_LoginChild_Error()
 	{
 		UtDebug.LogError("WEB SERVICE CALL LoginChild FAILED!!!");
-		// An authorized user gets only a log entry here and the screen stays disabled.
+		// An authorized user is told, and the screen is enabled again when the dialog closes (OnDBClose).
 		if (LoginManager.pInstance._IsUnauthorizedUser)
 		{
 			UtDebug.LogError("UnauthorizedUser : LoginChild FAILED!");
 			ObjRefManager.pInstance._UiRegister.SetRegisterPageVisible(true, true);
             SetInteractive(true);
+			SetDisabled(false);
         }
+		else
+		{
+			LoginManager.pInstance.ShowOkMessageDialog(LoginManager.GetStrings()._Error.GetLocalizedString(), "OnDBClose", gameObject);
+		}
     }
 	
 	//------------------------------------------------------------------------------

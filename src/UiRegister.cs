@@ -520,8 +520,9 @@ public class UiRegister : UiInterface
 	{
 		UnityEngine.Debug.LogError("Login Failed !!!");
 		
-		// The screen stays non-interactive after this error.
-		SetInteractive(false);
+		// The screen takes input again, so the user can retry or close it.
+		SetInteractive(true);
+		SetDisabled(false);
 	}
 	
 	public void ResetLoginInfo()

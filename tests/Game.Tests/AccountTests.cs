@@ -63,6 +63,13 @@ public class AccountTests
 		Assert.Contains("The password must be at least 6 characters long.", output);
 		Assert.Contains("This e-mail address is already registered.", output);
 		Assert.Contains("ChildItem_Zoe  Button  \"Zoe\"", output);
+
+		// The network drops between the registered e-mail's answer and the check of its password: the form takes input again.
+		output = WithParent().Run("wait 6", "click BtnPlay", "wait 1", "type TxtEditParentEmail dad@example.com",
+			"type TxtEditPassword secret1", "type TxtEditPlayerName Max", "hold BtnRegister 0", "wait 0", "net off", "wait 2",
+			"net on", "click BtnRegister", "wait 2", "look");
+		Assert.Contains("AUTHENTICATE_USER ERROR", output);
+		Assert.Contains("ChildItem_Zoe  Button  \"Zoe\"", output);
 	}
 
 	[Fact]
@@ -146,6 +153,19 @@ public class AccountTests
 		Assert.Contains("username = Zoey", output);
 		Assert.DoesNotContain("PfUiIsername", output);
 		Assert.Contains("Loading level GameScene", output);
+
+		// The network drops just after Play: the child log-in fails, the parent is told and can pick again.
+		string[] looks = game.Run(LogIn("secret1", false, "click ChildItem_Zoe", "hold BtnPlay 0", "net off", "wait 2", "look",
+			"click BtnOK", "look")).Split("sound MusicChannel");
+		Assert.Contains("ShowLoadingGears is :False", looks[0].Substring(looks[0].IndexOf("LOGIN_CHILD ERROR")));
+		Assert.Contains("TxtMessage  Label  \"Something went wrong. Please try again.\"", looks[0]);
+		Assert.Contains("ChildItem_Zoe  Button  \"Zoe\"\n", looks[1].Replace("\r", ""));
+
+		// Not yet activated, with two children: after the failed child log-in and a new log-in the list takes input.
+		game = WithParent(Parent.Replace("\"secret1\"", "\"secret1\",\"Activated\":false").Replace("}]}", "},{\"UserID\":\"c2\",\"ParentID\":\"p1\",\"UserName\":\"Max\"}]}"));
+		output = game.Run(LogIn("secret1", false, "click ChildItem_Zoe", "hold BtnPlay 0", "net off", "wait 2", "net on", "click BtnLoginTab",
+			"click BtnLogin", "wait 2", "look"));
+		Assert.Contains("ChildItem_Zoe  Button  \"Zoe\"\n", output.Substring(output.LastIndexOf("LOGIN_PARENT")).Replace("\r", ""));
 	}
 
 	[Fact]
