@@ -63,7 +63,7 @@ public class LoginManager : MonoBehaviour
 		set { mHasUserPerformedLogout = value; }
 	}
 
-	public string pmParentEmailID
+	public string pParentEmailID
 	{
 		get { return mParentEmailID; }
 		set { mParentEmailID = value; }
@@ -523,8 +523,8 @@ public class LoginManager : MonoBehaviour
 				}
 				else
 				{
-					AvatarData lAvatressData = AvatarData.CreateDefault();
-					WsWebService.SetAvatarData(lAvatressData , new WsServiceEventHandler(UIChildLoginServiceEventHandler), inUserData);
+					AvatarData lAvatarData = AvatarData.CreateDefault();
+					WsWebService.SetAvatarData(lAvatarData , new WsServiceEventHandler(UIChildLoginServiceEventHandler), inUserData);
 				}
 			}
 			else if (inEvent == WsServiceEvent.ERROR)
