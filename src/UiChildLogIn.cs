@@ -94,17 +94,17 @@ public class UiChildLogIn : UiInterface
 
                 foreach (UserLoginInfo child in inParentInfo.ChildList)
                 {
-                    UiItem tmplateItem = DuplicateItem("TemplateName");
-                    tmplateItem.SetText(child.UserName);
+                    UiItem childItem = DuplicateItem("TemplateName");
+                    childItem.SetText(child.UserName);
                     // Item names carry the child's name; SetSelectedItem finds items by this same
                     // pattern.
-                    tmplateItem.SetName("ChildItem_" + child.UserName);
-                    tmplateItem.SetVisibility(true);
-                    tmplateItem.SetInteractive(true);
+                    childItem.SetName("ChildItem_" + child.UserName);
+                    childItem.SetVisibility(true);
+                    childItem.SetInteractive(true);
                     ChildData data = new ChildData();
                     data._Info = child;
-                    tmplateItem.SetUserData(data);
-                    mMenu.AddItem(tmplateItem);
+                    childItem.SetUserData(data);
+                    mMenu.AddItem(childItem);
 					// If no child have been selected...by default 1st child should be selected.
                     if (!selectedMenuItem)
                     {
