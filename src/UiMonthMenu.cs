@@ -8,9 +8,9 @@ public class UiMonthMenu : UiScrollMenu
 	{
 		// The index wraps every 12 items and becomes 1-based: index 0 gives 1 and index 13 gives
 		// 2.
-		int ss = GetSelectedItemIndex();
-		ss = (ss % 12)+1;
+		int month = GetSelectedItemIndex();
+		month = (month % 12)+1;
 		
-		return ss;
+		return month;
 	}
 }
