@@ -594,7 +594,7 @@ public class UiRegister : UiInterface
 		else
 		{
 			ClearAllText();
-			UiInterface.SetExclusive( null, (Texture2D)null );
+			UiInterface.SetExclusive( null, null );
 		}
 	}
 	
@@ -619,7 +619,7 @@ public class UiRegister : UiInterface
 	public void OnDisable()
 	{
 		ClearAllText();
-		UiInterface.SetExclusive( null, (Texture2D)null );
+		UiInterface.SetExclusive( null, null );
 	}
 	
 	public void ClearAllText()
