@@ -351,14 +351,14 @@ public class StickerPage : MonoBehaviour
         mRayPositions[3] = new Vector3(-mStickerCollitionOffsets.x, -mStickerCollitionOffsets.y, -1);
         mRayPositions[4] = new Vector3(mStickerCollitionOffsets.x, -mStickerCollitionOffsets.y, -1);
 
-        Vector3 implodedScreenPoint = GetScreenToWorldPoint(ScreenPosition);
+        Vector3 dropPoint = GetScreenToWorldPoint(ScreenPosition);
 
         RaycastHit hit;
 
 
         for (int index = 0; index < mRayPositions.Length; index++)
         {
-            mRay.origin = mRayPositions[index] + implodedScreenPoint;
+            mRay.origin = mRayPositions[index] + dropPoint;
 
             if (_BGPlane.collider.Raycast(mRay, out hit, 20.0f) == false)
             {
@@ -370,14 +370,14 @@ public class StickerPage : MonoBehaviour
         clone.SetActive(true);
 
 
-        PastedSticker pstc = new PastedSticker();
-        pstc.go = clone;
-        pstc.position = pstc.go.transform.position;
-        pstc.uiItem = Sticker;
+        PastedSticker pastedSticker = new PastedSticker();
+        pastedSticker.go = clone;
+        pastedSticker.position = pastedSticker.go.transform.position;
+        pastedSticker.uiItem = Sticker;
 
-        pstc.uiItem.FindChildItem("AniNew").SetVisibility(false);
+        pastedSticker.uiItem.FindChildItem("AniNew").SetVisibility(false);
 
-        mStickers.Add(pstc);
+        mStickers.Add(pastedSticker);
 
         UiItemUserData UserData = Sticker.GetUserData();
         if (UserData != null)
@@ -385,7 +385,7 @@ public class StickerPage : MonoBehaviour
             StickerItemData mUserData = (StickerItemData)UserData;
             // Saves the sticker to this page and takes it out of the inventory, the reverse of a
             // pick-up.
-            StickerList.AddSticker((StickerPageName)mStickerPageNum, mUserData._BundleName, pstc.position);
+            StickerList.AddSticker((StickerPageName)mStickerPageNum, mUserData._BundleName, pastedSticker.position);
             StickerList.RemoveSticker(StickerPageName.INVENTORY, mUserData._BundleName);
         }
         else
@@ -424,25 +424,25 @@ public class StickerPage : MonoBehaviour
             if (found)
                 break;
         }
-        PastedSticker pstc = new PastedSticker();
+        PastedSticker pastedSticker = new PastedSticker();
 
-        pstc.go = Instantiate(_StickerReferencePlane) as GameObject;
+        pastedSticker.go = Instantiate(_StickerReferencePlane) as GameObject;
 
-        pstc.go.transform.parent = _ParentOfPastedStickers.transform;
+        pastedSticker.go.transform.parent = _ParentOfPastedStickers.transform;
 
-        pstc.go.transform.position = position;
+        pastedSticker.go.transform.position = position;
 
-        Renderer renderer = GetRenderer(pstc.go);
+        Renderer renderer = GetRenderer(pastedSticker.go);
 
         renderer.material = Instantiate(renderer.material) as Material;
 
         renderer.material.mainTexture = stickerTexture;
 
-        pstc.uiItem = _StickerBook._UiStickers.GenDuplicateUiItem(stickerTexture, StickerTexName);
+        pastedSticker.uiItem = _StickerBook._UiStickers.GenDuplicateUiItem(stickerTexture, StickerTexName);
 
-        pstc.position = position;
+        pastedSticker.position = position;
 
-        mStickers.Add(pstc);
+        mStickers.Add(pastedSticker);
     }
 
     /// <summary>
