@@ -173,23 +173,23 @@ public class UiStickers : UiInterface, ITouchCallback
 		UtDebug.Log(_StickerBook._StickerPage.pStickerPageNum + " :UpdateStickerPageBackground: " + pageNum);
 		// The page is read from the current sticker page, not from pageNum.
 		string fileName		= GameSettings.pInstance.pPairData.GetStringValue("CUSTOM_BKG_" + _StickerBook._StickerPage.pStickerPageNum, string.Empty);
-		bool loadedDefault	= false;
+		bool loadedCustom	= false;
 		
 		if(!string.IsNullOrEmpty(fileName)) {
 			string completePath = Application.persistentDataPath  + "/" + PhotoManager.pFullImageName + fileName;
 
 			if (File.Exists(completePath)) 
 			{
-				// Despite its name, this flag is set when the custom photo exists. The texture
+				// The custom photo exists, so the texture
 				// then loads asynchronously through OnTextureLoaded.
-				loadedDefault = true;
+				loadedCustom = true;
 				UtDebug.Log("image loaded = " + completePath);
 				StartCoroutine(KAEtceteraWrapper.textureFromFileAtPath(completePath, OnTextureLoaded, null));
 			} 
 		}
 				
 		// load default texture , 
-		if (!loadedDefault) 
+		if (!loadedCustom) 
 		{
 			StickerPageBkg stickerPage 		= _StickerBook._StickerPage.GetComponentInChildren<StickerPageBkg>();
 			Texture2D orgTexture 			= stickerPage._StickerPageBkgTex;
@@ -238,11 +238,10 @@ public class UiStickers : UiInterface, ITouchCallback
 
 		UtDebug.Log(_StickerBook._StickerPage.pStickerPageNum + " :UpdateStickerPageBackground");
 	
-		string filePath					= name;
-		int fileNuLen					= PhotoManager.pFullImageName.Length;
+		int prefixLength				= PhotoManager.pFullImageName.Length;
 		// Keep only the part after the full-image prefix. ClearBackgroundTexture rebuilds the path
 		// from it.
-		string fileName					= name.Substring(name.IndexOf(PhotoManager.pFullImageName) + fileNuLen);
+		string fileName					= name.Substring(name.IndexOf(PhotoManager.pFullImageName) + prefixLength);
 		
 		GameSettings.pInstance.pPairData.SetValue("CUSTOM_BKG_" + _StickerBook._StickerPage.pStickerPageNum, fileName);
 		ShowPictureBtn(true);
