@@ -220,12 +220,12 @@ public class PhotoManager : MonoBehaviour
         Color[] rpixels = result.GetPixels(0);
 
         // Reduces to 1/targetWidth, one UV step per output pixel.
-        float incX       = (float)1.0f / ((float)source.width) * ((float)source.width / (float)targetWidth);
-        float incY       = (float)1.0f / ((float)source.height) * ((float)source.height / (float)targetHeight);
+        float incX       = 1.0f / source.width * ((float)source.width / targetWidth);
+        float incY       = 1.0f / source.height * ((float)source.height / targetHeight);
         for (int px = 0; px < rpixels.Length; px++)
         {
             // Row-major index: with width 128, px 130 samples u=2/128, v=1/128.
-            rpixels[px] = source.GetPixelBilinear( (float) (incX * ((float)px%targetWidth)), (float) (incY * Mathf.Floor(px/targetWidth)) );
+            rpixels[px] = source.GetPixelBilinear(incX * ((float)px%targetWidth), incY * Mathf.Floor(px/targetWidth));
         } 
             
         result.SetPixels(rpixels, 0);        
