@@ -390,13 +390,13 @@ public class StickerBook : MonoBehaviour
         List<string> bundlesToLoad = new List<string>();
 
         // Load Default background and Add button icon Resources
-        foreach (StickerThemeData _CurTheme in StickerBookData.pStickerBookData.stickerThemeDataList)
+        foreach (StickerThemeData themeData in StickerBookData.pStickerBookData.stickerThemeDataList)
         {
             // Only the first DEFAULT theme that has stickers is used; its first sticker's bundle
             // path gives the shared bundle.
-            if (_CurTheme.themeName == "DEFAULT" && _CurTheme.stickerDataList.Length > 0)
+            if (themeData.themeName == "DEFAULT" && themeData.stickerDataList.Length > 0)
             {
-                string[] strArray = _CurTheme.stickerDataList[0].BundleName.Split('/');
+                string[] strArray = themeData.stickerDataList[0].BundleName.Split('/');
                 // A bundle name is the first two path parts: "a/b/c" gives "a/b". Paths with fewer
                 // than two parts throw here.
                 bundlesToLoad.Add(strArray[0] + "/" + strArray[1]);
