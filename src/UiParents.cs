@@ -675,8 +675,7 @@ public class UiParents : UiInterface
     /// </summary>
     private void ServiceEventHandler(WsServiceType inType, WsServiceEvent inEvent, float inProgress, object inObject, object inUserData)
     {
-        WsServiceType e = inType;
-        if (e != WsServiceType.SET_GAME_CURRENCY) return;
+        if (inType != WsServiceType.SET_GAME_CURRENCY) return;
 
         switch (inEvent)
         {
