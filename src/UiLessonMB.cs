@@ -321,15 +321,15 @@ public class UiLessonMB : MonoBehaviour
             UtUtilities.Shuffle(tmpList);
         }
         list.Clear();
-        bool needMore = false;
-        while (!needMore)
+        bool isFull = false;
+        while (!isFull)
         {
-            for (int i = 0; i < tmpList.Count && !needMore; i++)
+            for (int i = 0; i < tmpList.Count && !isFull; i++)
             {
                 list.Add(tmpList[i]);
                 if (list.Count == finalSize)
                 {
-                    needMore = true;
+                    isFull = true;
                 }
             }
         }
