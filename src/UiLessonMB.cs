@@ -443,14 +443,13 @@ public class UiLessonMB : MonoBehaviour
 	{
 		UiItem item = new UiItem(0.0f, 0.0f, 20);
 		item.SetName(itemText);
-		UiItem childItem = item;
-		childItem.SetVisibility(true);
-		childItem.SetText(itemText);
+		item.SetVisibility(true);
+		item.SetText(itemText);
 
-		menu.Add(childItem);
+		menu.Add(item);
 
 	
-		return childItem;
+		return item;
 	}
 
 	public string GetTopicDescription(string topicID)
