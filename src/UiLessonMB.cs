@@ -181,7 +181,7 @@ public class UiLessonMB : MonoBehaviour
                 GameSettings.pInstance.pPairData.SetValue("LESSONS_FILTERED", "false");
             }
 
-            //check if there is purchased item, and if that tmpIdx is there in the _unlockedMenuIndexes
+            //check if there is purchased item, and if that index is there in the _unlockedMenuIndexes
             if (GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty) != string.Empty)
             {
                 string lastPurchasedLesson = GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty);
@@ -220,8 +220,8 @@ public class UiLessonMB : MonoBehaviour
 
             mMaxChapterSaveCount = _unlockedMenuIndexes.Count; //at some point we may have lesser members than 60
             mSavedChapters = new string[mMaxChapterSaveCount];
-            //first tmpIdx is the tmpIdx of subject
-            //second tmpIdx is the tmpIdx of chapter within the subject.
+            //first index is the index of subject
+            //second index is the index of chapter within the subject.
             for (int i = 0; i < mMaxChapterSaveCount; i++)
             {
                 if (_unlockedMenuIndexes.Count > 0)
