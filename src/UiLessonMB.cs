@@ -155,13 +155,13 @@ public class UiLessonMB : MonoBehaviour
             int maxLessons = 0;
             for (int i = 0; i < _unlockedMenuIndexes.Count; i++)
             {
-                int tmpIdx = _unlockedMenuIndexes[i];
-                lessonIndexes[tmpIdx] = new List<int>();
-                string tableName = mPacketTable.GetValue<string>(mPacketTable.GetFieldIndex("tfLessonTable"), tmpIdx);
+                int packetIdx = _unlockedMenuIndexes[i];
+                lessonIndexes[packetIdx] = new List<int>();
+                string tableName = mPacketTable.GetValue<string>(mPacketTable.GetFieldIndex("tfLessonTable"), packetIdx);
                 UtTable tmpTable = mLessonFile[tableName];
                 for (int k = 0; k < tmpTable.GetRecordCount(); k++)
                 {
-                    lessonIndexes[tmpIdx].Add(k);
+                    lessonIndexes[packetIdx].Add(k);
                 }
                 maxLessons = (maxLessons < tmpTable.GetRecordCount()) ? tmpTable.GetRecordCount() : maxLessons;
             }
@@ -187,25 +187,25 @@ public class UiLessonMB : MonoBehaviour
                 string lastPurchasedLesson = GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty);
                 // If no menu text matches the purchase, this stays 0, so packet 0 is moved to the
                 // front even when it is locked. In that case the Contains check logs an error.
-                int lastPurchasedMatchedTmpIdx = 0;
+                int lastPurchasedPacketIdx = 0;
                 for (int i = 0; i < mSelectedMenu.Count; i++)
                 {
                     if (mSelectedMenu[i].GetText() == lastPurchasedLesson)
                     {
                         GameSettings.pInstance.pPairData.SetValue("LAST_PURCHASED_CONTENT", string.Empty);
-                        lastPurchasedMatchedTmpIdx = i;
+                        lastPurchasedPacketIdx = i;
                         break;
                     }
                 }
                 UtDebug.Log("Last_Purchased:" + GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty));
                 UtUtilities.Shuffle(_unlockedMenuIndexes);
-                if (!_unlockedMenuIndexes.Contains(lastPurchasedMatchedTmpIdx))
+                if (!_unlockedMenuIndexes.Contains(lastPurchasedPacketIdx))
                 {
                     Debug.LogError("===== New Chapter id is not in the list. some issue with algorithm");
                 }
-                _unlockedMenuIndexes.Remove(lastPurchasedMatchedTmpIdx);
+                _unlockedMenuIndexes.Remove(lastPurchasedPacketIdx);
                 //put the recently purchased chapter in the front
-                _unlockedMenuIndexes.Insert(0, lastPurchasedMatchedTmpIdx);
+                _unlockedMenuIndexes.Insert(0, lastPurchasedPacketIdx);
 
                 //pad it with max size.
                 IncSizeOfList(_unlockedMenuIndexes, _unlockedMenuIndexes.Count * maxLessons, false);
@@ -226,12 +226,12 @@ public class UiLessonMB : MonoBehaviour
             {
                 if (_unlockedMenuIndexes.Count > 0)
                 {
-                    int tmpIdx = _unlockedMenuIndexes[0];
+                    int packetIdx = _unlockedMenuIndexes[0];
                     // Each entry is written as "packet-lesson", for example "2-4". The parse below
                     // splits on '-', and both lists are consumed from the front.
-                    mSavedChapters[i] = tmpIdx + "-" + lessonIndexes[tmpIdx][0];
+                    mSavedChapters[i] = packetIdx + "-" + lessonIndexes[packetIdx][0];
                     _unlockedMenuIndexes.RemoveAt(0);
-                    lessonIndexes[tmpIdx].RemoveAt(0);
+                    lessonIndexes[packetIdx].RemoveAt(0);
                 }
                 else //we don't have any more values to add.. just fill it with NULL
                 {
