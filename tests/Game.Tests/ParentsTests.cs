@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the parents' area: players, coins, options, credits, lessons and news.
+// The parents' area: players, coins, options, credits, lessons and news.
 public class ParentsTests
 {
 	const string Parent = """{"Accounts":[{"UserID":"p1","UserName":"dad@example.com","Password":"secret1"},{"UserID":"c1","ParentID":"p1","UserName":"Zoe"}""";
