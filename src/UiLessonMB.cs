@@ -155,13 +155,13 @@ public class UiLessonMB : MonoBehaviour
             int maxLessons = 0;
             for (int i = 0; i < _unlockedMenuIndexes.Count; i++)
             {
-                int tmpIdx = _unlockedMenuIndexes[i];
-                lessonIndexes[tmpIdx] = new List<int>();
-                string tableName = mPacketTable.GetValue<string>(mPacketTable.GetFieldIndex("tfLessonTable"), tmpIdx);
+                int packetIdx = _unlockedMenuIndexes[i];
+                lessonIndexes[packetIdx] = new List<int>();
+                string tableName = mPacketTable.GetValue<string>(mPacketTable.GetFieldIndex("tfLessonTable"), packetIdx);
                 UtTable tmpTable = mLessonFile[tableName];
                 for (int k = 0; k < tmpTable.GetRecordCount(); k++)
                 {
-                    lessonIndexes[tmpIdx].Add(k);
+                    lessonIndexes[packetIdx].Add(k);
                 }
                 maxLessons = (maxLessons < tmpTable.GetRecordCount()) ? tmpTable.GetRecordCount() : maxLessons;
             }
@@ -181,31 +181,31 @@ public class UiLessonMB : MonoBehaviour
                 GameSettings.pInstance.pPairData.SetValue("LESSONS_FILTERED", "false");
             }
 
-            //check if there is purchased item, and if that tmpIdx is there in the _unlockedMenuIndexes
+            //check if there is purchased item, and if that index is there in the _unlockedMenuIndexes
             if (GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty) != string.Empty)
             {
                 string lastPurchasedLesson = GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty);
                 // If no menu text matches the purchase, this stays 0, so packet 0 is moved to the
                 // front even when it is locked. In that case the Contains check logs an error.
-                int lastPurchasedMatchedTmpIdx = 0;
+                int lastPurchasedPacketIdx = 0;
                 for (int i = 0; i < mSelectedMenu.Count; i++)
                 {
                     if (mSelectedMenu[i].GetText() == lastPurchasedLesson)
                     {
                         GameSettings.pInstance.pPairData.SetValue("LAST_PURCHASED_CONTENT", string.Empty);
-                        lastPurchasedMatchedTmpIdx = i;
+                        lastPurchasedPacketIdx = i;
                         break;
                     }
                 }
                 UtDebug.Log("Last_Purchased:" + GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty));
                 UtUtilities.Shuffle(_unlockedMenuIndexes);
-                if (!_unlockedMenuIndexes.Contains(lastPurchasedMatchedTmpIdx))
+                if (!_unlockedMenuIndexes.Contains(lastPurchasedPacketIdx))
                 {
                     Debug.LogError("===== New Chapter id is not in the list. some issue with algorithm");
                 }
-                _unlockedMenuIndexes.Remove(lastPurchasedMatchedTmpIdx);
+                _unlockedMenuIndexes.Remove(lastPurchasedPacketIdx);
                 //put the recently purchased chapter in the front
-                _unlockedMenuIndexes.Insert(0, lastPurchasedMatchedTmpIdx);
+                _unlockedMenuIndexes.Insert(0, lastPurchasedPacketIdx);
 
                 //pad it with max size.
                 IncSizeOfList(_unlockedMenuIndexes, _unlockedMenuIndexes.Count * maxLessons, false);
@@ -220,18 +220,18 @@ public class UiLessonMB : MonoBehaviour
 
             mMaxChapterSaveCount = _unlockedMenuIndexes.Count; //at some point we may have lesser members than 60
             mSavedChapters = new string[mMaxChapterSaveCount];
-            //first tmpIdx is the tmpIdx of subject
-            //second tmpIdx is the tmpIdx of chapter within the subject.
+            //first index is the index of subject
+            //second index is the index of chapter within the subject.
             for (int i = 0; i < mMaxChapterSaveCount; i++)
             {
                 if (_unlockedMenuIndexes.Count > 0)
                 {
-                    int tmpIdx = _unlockedMenuIndexes[0];
+                    int packetIdx = _unlockedMenuIndexes[0];
                     // Each entry is written as "packet-lesson", for example "2-4". The parse below
                     // splits on '-', and both lists are consumed from the front.
-                    mSavedChapters[i] = tmpIdx + "-" + lessonIndexes[tmpIdx][0];
+                    mSavedChapters[i] = packetIdx + "-" + lessonIndexes[packetIdx][0];
                     _unlockedMenuIndexes.RemoveAt(0);
-                    lessonIndexes[tmpIdx].RemoveAt(0);
+                    lessonIndexes[packetIdx].RemoveAt(0);
                 }
                 else //we don't have any more values to add.. just fill it with NULL
                 {
@@ -321,15 +321,15 @@ public class UiLessonMB : MonoBehaviour
             UtUtilities.Shuffle(tmpList);
         }
         list.Clear();
-        bool needMore = false;
-        while (!needMore)
+        bool isFull = false;
+        while (!isFull)
         {
-            for (int i = 0; i < tmpList.Count && !needMore; i++)
+            for (int i = 0; i < tmpList.Count && !isFull; i++)
             {
                 list.Add(tmpList[i]);
                 if (list.Count == finalSize)
                 {
-                    needMore = true;
+                    isFull = true;
                 }
             }
         }
@@ -443,14 +443,13 @@ public class UiLessonMB : MonoBehaviour
 	{
 		UiItem item = new UiItem(0.0f, 0.0f, 20);
 		item.SetName(itemText);
-		UiItem childItem = item;
-		childItem.SetVisibility(true);
-		childItem.SetText(itemText);
+		item.SetVisibility(true);
+		item.SetText(itemText);
 
-		menu.Add(childItem);
+		menu.Add(item);
 
 	
-		return childItem;
+		return item;
 	}
 
 	public string GetTopicDescription(string topicID)
