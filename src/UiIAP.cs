@@ -320,10 +320,10 @@ public class UiIAP : UiInterface
 	//use this to get the IAP item data list
 	public void GetStoreDataList()
 	{
-		IAPItemData[] tempCharData = GetNonDefaultItemsForCategory("CharacterData");
-		IAPItemData[] tempRideData = GetNonDefaultItemsForCategory("RideData");
-		IAPItemData[] tempThemeData = GetNonDefaultItemsForCategory("ThemeData");
-		IAPItemData[] tempContentData = GetNonDefaultItemsForCategory("ContentData");
+		IAPItemData[] tempCharData = CopyItemsForCategory("CharacterData");
+		IAPItemData[] tempRideData = CopyItemsForCategory("RideData");
+		IAPItemData[] tempThemeData = CopyItemsForCategory("ThemeData");
+		IAPItemData[] tempContentData = CopyItemsForCategory("ContentData");
 			
 		//order of loading character data from XML config file
 		_CategoryOrderList = IAPStoreData.pCategoryArray;
@@ -366,18 +366,18 @@ public class UiIAP : UiInterface
 		}		
 	}
 	
-	private IAPItemData[] GetNonDefaultItemsForCategory(string inCategoryName)
+	private IAPItemData[] CopyItemsForCategory(string inCategoryName)
 	{
-		IAPItemData[] prevData = IAPStoreData.GetItemsForCategory(inCategoryName);
-		int itemCount = GetActualItemsCount(prevData, true);
-		IAPItemData[] tempData = new IAPItemData[itemCount];
+		IAPItemData[] categoryItems = IAPStoreData.GetItemsForCategory(inCategoryName);
+		int itemCount = GetActualItemsCount(categoryItems, true);
+		IAPItemData[] itemsCopy = new IAPItemData[itemCount];
 		int j = 0;
-		for(int i=0; i < prevData.Length; ++i)
+		for(int i=0; i < categoryItems.Length; ++i)
 		{
-			tempData[j] = prevData[i];
+			itemsCopy[j] = categoryItems[i];
 			++j;
 		}
-		return tempData;
+		return itemsCopy;
 		
 	}
 	
