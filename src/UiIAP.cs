@@ -833,7 +833,7 @@ public class UiIAP : UiInterface
 			}
 		}
 		
-		DisplayDetails(mTabsList[((int)Tabs.GEMS)]._ItemDataArray[selected]._Title, description, mItemTextures[((int)Tabs.GEMS)][selected],  itemCost.ToString());
+		DisplayDetails(mTabsList[((int)Tabs.GEMS)]._ItemDataArray[selected]._Title, description, mItemTextures[((int)Tabs.GEMS)][selected],  itemCost);
 	}
 	
 	private void DisplayCharacterDetails(int selected)
