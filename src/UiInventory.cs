@@ -458,8 +458,7 @@ public class UiInventory : UiInterface, ITouchCallback
 			// talking over it; only the latest pick is kept.
 			if(bCanForceStopVO)
             {
-				AudioClip mCycleGoSound = rider.RiderSndIntro[rndSnd];
-				SnChannel.Play(mCycleGoSound, "VO_Pool", true);
+				SnChannel.Play(rider.RiderSndIntro[rndSnd], "VO_Pool", true);
 			}
 			else
             {
@@ -575,8 +574,8 @@ public class UiInventory : UiInterface, ITouchCallback
 
 			if(mRideTextures[mSelectedRide] != null)
 			{
-				GameObject cyclecontrossl = mCurrentRide.GetComponent<CycleController>()._Cycle;
-				cyclecontrossl.GetComponentInChildren<Renderer>().material.mainTexture =mRideTextures[mSelectedRide];
+				GameObject cycle = mCurrentRide.GetComponent<CycleController>()._Cycle;
+				cycle.GetComponentInChildren<Renderer>().material.mainTexture =mRideTextures[mSelectedRide];
 			}
 			
 			SetRiderPosition();
