@@ -106,7 +106,7 @@ public class CycleGameManager : MonoBehaviour
 		pHUD.SlideContent(false);
 		UtDebug.Log("Ride ended at distance " + _TotalDistance);
 		GameObject lEnd = (GameObject)Instantiate(Resources.Load(_LevelEndPrefab));
-		lEnd.GetComponent<UiMonsterEnd>().SetStartCountTxt(pHUD.pScore);
+		lEnd.GetComponent<UiMonsterEnd>().SetStarCountTxt(pHUD.pScore);
 	}
 
 	public void PauseGame(bool inPause)

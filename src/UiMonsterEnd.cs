@@ -86,7 +86,7 @@ public class UiMonsterEnd : UiUnlocked
 		}
 	}
 
-	public void SetStartCountTxt(int score)
+	public void SetStarCountTxt(int score)
 	{
 		mTxtStarCount.SetText(score.ToString());
 	}
