@@ -15,7 +15,7 @@ public class AnimalObstacle : MonoBehaviour
   {
     // Starts each child's default clip at a random point so neighbouring animals do not move in
     // step.
-    ObClickableAnimate[] lAnims =  GetComponentsInChildren<ObClickableAnimate>() as ObClickableAnimate[];
+    ObClickableAnimate[] lAnims =  GetComponentsInChildren<ObClickableAnimate>();
 
     foreach (ObClickableAnimate lAnim in lAnims) 
     {
@@ -34,7 +34,7 @@ public class AnimalObstacle : MonoBehaviour
     
       // Set before the loop so the reaction and sounds fire only once per animal.
       mSndPlayed = true;
-      ObClickableAnimate[] lAnims =  GetComponentsInChildren<ObClickableAnimate>() as ObClickableAnimate[];
+      ObClickableAnimate[] lAnims =  GetComponentsInChildren<ObClickableAnimate>();
       
       float lRandMax = 0.0f;
       // A child without its own _Animation reuses the name left by the previous child, or "React"

@@ -18,7 +18,7 @@ public class CycleBlast : CycleProjectile
 	public override void OnTriggerEnter( Collider c )
 	{
     // Looks up the obstacle on the root, so hits on child colliders count.
-    CycleObstacle lCOb = c.transform.transform.root.gameObject.GetComponent<CycleObstacle>();
+    CycleObstacle lCOb = c.transform.root.gameObject.GetComponent<CycleObstacle>();
     // Check if it is Obstacle
 		if( lCOb != null && lCOb._HitPoints > 0 )
 		{	

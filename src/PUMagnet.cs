@@ -16,7 +16,7 @@ public class PUMagnet : MonoBehaviour
 	public void OnTriggerEnter(Collider c)
 	{
 		// Looks on the root object because the collider may sit on a child of the pickup.
-		CycleBaseObstacle lCycleBaseObstacle = c.transform.root.gameObject.GetComponent<CycleBaseObstacle>() as CycleBaseObstacle;
+		CycleBaseObstacle lCycleBaseObstacle = c.transform.root.gameObject.GetComponent<CycleBaseObstacle>();
 		if(lCycleBaseObstacle != null)
 		{
 			if(lCycleBaseObstacle._Type == CycleObstacleType.POWERUP)
