@@ -31,8 +31,8 @@ public class CycleBlast : CycleProjectile
 			// Floating score text is optional; the score is added either way.
 			if( _PointText != null )
 			{							
-				GameObject lTextPrefab = (GameObject) Instantiate( _PointText, c.transform.position, Quaternion.identity);
-				lTextPrefab.GetComponent<TextMesh>().text = "+"+lCOb._Points;
+				GameObject lPointText = (GameObject) Instantiate( _PointText, c.transform.position, Quaternion.identity);
+				lPointText.GetComponent<TextMesh>().text = "+"+lCOb._Points;
 			}
 			
 			// Destroys only the collider's object, which may be a child, not the root obstacle.
