@@ -520,11 +520,7 @@ public class GameSettings : MonoBehaviour
 	
 	public bool IsSlideControlEnabled()
 	{
-		bool controlEnabled=true;
-		
-		controlEnabled=bool.Parse(pInstance.pPairData.GetStringValue("SLIDE_CONTROL_ENABLED", bool.FalseString));
-		
-		return controlEnabled;
+		return bool.Parse(pInstance.pPairData.GetStringValue("SLIDE_CONTROL_ENABLED", bool.FalseString));
 	}
    
 	public bool IsSmallScreenDevice()
