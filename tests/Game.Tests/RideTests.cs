@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the ride level. A guest goes straight from Play to the ride level.
+// The ride level. A guest goes straight from Play to the ride level.
 public class RideTests
 {
 	const string ToRide = "wait 6|click BtnPlay|wait 3";
