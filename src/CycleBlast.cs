@@ -18,7 +18,7 @@ public class CycleBlast : CycleProjectile
 	public override void OnTriggerEnter( Collider c )
 	{
     // Looks up the obstacle on the root, so hits on child colliders count.
-    CycleObstacle lCOb = c.transform.transform.root.gameObject.GetComponent<CycleObstacle>();
+    CycleObstacle lCOb = c.transform.root.gameObject.GetComponent<CycleObstacle>();
     // Check if it is Obstacle
 		if( lCOb != null && lCOb._HitPoints > 0 )
 		{	
@@ -31,8 +31,8 @@ public class CycleBlast : CycleProjectile
 			// Floating score text is optional; the score is added either way.
 			if( _PointText != null )
 			{							
-				GameObject lTextPrefab = (GameObject) Instantiate( _PointText, c.transform.position, Quaternion.identity);
-				lTextPrefab.GetComponent<TextMesh>().text = "+"+lCOb._Points;
+				GameObject lPointText = (GameObject) Instantiate( _PointText, c.transform.position, Quaternion.identity);
+				lPointText.GetComponent<TextMesh>().text = "+"+lCOb._Points;
 			}
 			
 			// Destroys only the collider's object, which may be a child, not the root obstacle.
