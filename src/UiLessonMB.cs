@@ -143,19 +143,19 @@ public class UiLessonMB : MonoBehaviour
             GameSettings.pInstance.pPairData.GetBoolValue("LESSONS_FILTERED", false) ||
             GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty) != string.Empty)
         {
-            List<int> _unlockedMenuIndexes = new List<int>(GetUnlockedMenuItemIndexes(mSelectedMenu));
-            int _largestElement = 0;
-            for (int i = 0; i < _unlockedMenuIndexes.Count; i++)
+            List<int> unlockedMenuIndexes = new List<int>(GetUnlockedMenuItemIndexes(mSelectedMenu));
+            int largestElement = 0;
+            for (int i = 0; i < unlockedMenuIndexes.Count; i++)
             {
-                _largestElement = (_largestElement > _unlockedMenuIndexes[i]) ? _largestElement : _unlockedMenuIndexes[i];
+                largestElement = (largestElement > unlockedMenuIndexes[i]) ? largestElement : unlockedMenuIndexes[i];
             }
             // The array is indexed directly by menu index, so slots for locked packets stay null
             // and are never read.
-            List<int>[] lessonIndexes = new List<int>[_largestElement + 1];
+            List<int>[] lessonIndexes = new List<int>[largestElement + 1];
             int maxLessons = 0;
-            for (int i = 0; i < _unlockedMenuIndexes.Count; i++)
+            for (int i = 0; i < unlockedMenuIndexes.Count; i++)
             {
-                int packetIdx = _unlockedMenuIndexes[i];
+                int packetIdx = unlockedMenuIndexes[i];
                 lessonIndexes[packetIdx] = new List<int>();
                 string tableName = mPacketTable.GetValue<string>(mPacketTable.GetFieldIndex("tfLessonTable"), packetIdx);
                 UtTable tmpTable = mLessonFile[tableName];
@@ -167,12 +167,12 @@ public class UiLessonMB : MonoBehaviour
             }
 
             //Pad all the lesson Indexes. so all lessons are touched equally
-            for (int i = 0; i < _unlockedMenuIndexes.Count; i++)
+            for (int i = 0; i < unlockedMenuIndexes.Count; i++)
             {   /// we want to pad all the packet/lesson indexes
                 // Every unlocked packet's lesson list is cycled up to the largest lesson count.
                 // With packets of 3 and 5 lessons, the first becomes 5 entries and repeats two of
                 // its lessons.
-                IncSizeOfList(lessonIndexes[_unlockedMenuIndexes[i]], maxLessons, true);
+                IncSizeOfList(lessonIndexes[unlockedMenuIndexes[i]], maxLessons, true);
             }
 
             //if the packet flag is set, reset it to false
@@ -181,7 +181,7 @@ public class UiLessonMB : MonoBehaviour
                 GameSettings.pInstance.pPairData.SetValue("LESSONS_FILTERED", "false");
             }
 
-            //check if there is purchased item, and if that index is there in the _unlockedMenuIndexes
+            //check if there is purchased item, and if that index is there in the unlockedMenuIndexes
             if (GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty) != string.Empty)
             {
                 string lastPurchasedLesson = GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty);
@@ -198,39 +198,39 @@ public class UiLessonMB : MonoBehaviour
                     }
                 }
                 UtDebug.Log("Last_Purchased:" + GameSettings.pInstance.pPairData.GetStringValue("LAST_PURCHASED_CONTENT", string.Empty));
-                UtUtilities.Shuffle(_unlockedMenuIndexes);
-                if (!_unlockedMenuIndexes.Contains(lastPurchasedPacketIdx))
+                UtUtilities.Shuffle(unlockedMenuIndexes);
+                if (!unlockedMenuIndexes.Contains(lastPurchasedPacketIdx))
                 {
                     Debug.LogError("===== New Chapter id is not in the list. some issue with algorithm");
                 }
-                _unlockedMenuIndexes.Remove(lastPurchasedPacketIdx);
+                unlockedMenuIndexes.Remove(lastPurchasedPacketIdx);
                 //put the recently purchased chapter in the front
-                _unlockedMenuIndexes.Insert(0, lastPurchasedPacketIdx);
+                unlockedMenuIndexes.Insert(0, lastPurchasedPacketIdx);
 
                 //pad it with max size.
-                IncSizeOfList(_unlockedMenuIndexes, _unlockedMenuIndexes.Count * maxLessons, false);
+                IncSizeOfList(unlockedMenuIndexes, unlockedMenuIndexes.Count * maxLessons, false);
             }
             else //normal flow if no new content/ filters applied
             {
                 // The packet list is cycled to packets × maxLessons entries. With 4 unlocked
                 // packets and 5 max lessons, that is 20 slots, which take 20 lesson entries in
                 // total because each packet's list holds 5.
-                IncSizeOfList(_unlockedMenuIndexes, _unlockedMenuIndexes.Count * maxLessons, true);
+                IncSizeOfList(unlockedMenuIndexes, unlockedMenuIndexes.Count * maxLessons, true);
             }
 
-            mMaxChapterSaveCount = _unlockedMenuIndexes.Count; //at some point we may have lesser members than 60
+            mMaxChapterSaveCount = unlockedMenuIndexes.Count; //at some point we may have lesser members than 60
             mSavedChapters = new string[mMaxChapterSaveCount];
             //first index is the index of subject
             //second index is the index of chapter within the subject.
             for (int i = 0; i < mMaxChapterSaveCount; i++)
             {
-                if (_unlockedMenuIndexes.Count > 0)
+                if (unlockedMenuIndexes.Count > 0)
                 {
-                    int packetIdx = _unlockedMenuIndexes[0];
+                    int packetIdx = unlockedMenuIndexes[0];
                     // Each entry is written as "packet-lesson", for example "2-4". The parse below
                     // splits on '-', and both lists are consumed from the front.
                     mSavedChapters[i] = packetIdx + "-" + lessonIndexes[packetIdx][0];
-                    _unlockedMenuIndexes.RemoveAt(0);
+                    unlockedMenuIndexes.RemoveAt(0);
                     lessonIndexes[packetIdx].RemoveAt(0);
                 }
                 else //we don't have any more values to add.. just fill it with NULL
@@ -238,7 +238,7 @@ public class UiLessonMB : MonoBehaviour
                     mSavedChapters[i] = "NULL";
                 }
             }
-            if (_unlockedMenuIndexes.Count > 0)
+            if (unlockedMenuIndexes.Count > 0)
             {
                 Debug.LogError("Saving incomplete");
             }

@@ -552,12 +552,12 @@ public class UiParents : UiInterface
     /// </summary>
     public void SetSelectedChild(string s)
     {
-        UiItem clone = mChildSelectMenu.FindItem("ChildItem_" + s);
+        UiItem childItem = mChildSelectMenu.FindItem("ChildItem_" + s);
         
-        if (clone != null)
+        if (childItem != null)
         {
-            mChildSelectMenu.SetSelectedItem(clone);
-            mTxtPlayerName.SetText(clone.GetText());
+            mChildSelectMenu.SetSelectedItem(childItem);
+            mTxtPlayerName.SetText(childItem.GetText());
         }
     }
 
