@@ -7,10 +7,10 @@ public class LoadStickerBook : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GameObject aStickerBook = RsResourceManager.LoadAssetFromResources("PfStickerBook") as GameObject;
-		GameObject aTemp = (GameObject)Instantiate( aStickerBook );
+		GameObject aBookInstance = (GameObject)Instantiate( aStickerBook );
 		// Placed at z 1000, away from the origin content of the scene.
-		aTemp.transform.position = new Vector3(0,0,1000);
-        aTemp.GetComponent<StickerBook> ().DisplayStickerBook
+		aBookInstance.transform.position = new Vector3(0,0,1000);
+        aBookInstance.GetComponent<StickerBook> ().DisplayStickerBook
             (
                 GameSettings.pInstance.pUnlockedTrackList,
                 GameSettings.pInstance._IsReturningFromGame

@@ -175,7 +175,7 @@ public class StickerList
         }
 
         //New Sticker Addition
-        List<string> temp = GetStickers();
+        List<string> ownedStickers = GetStickers();
         StickerThemeData DefaultThemeData = null;
         if (StickerBookData.pStickerBookData.stickerThemeDataList != null)
         {
@@ -192,11 +192,11 @@ public class StickerList
         bool found = false;
         // Each default sticker is compared against the full names of all owned stickers on every
         // page, so one already placed on any page is not added again to the inventory.
-        if ((DefaultThemeData != null) && (DefaultThemeData.stickerDataList != null) && DefaultThemeData.stickerDataList.Length > 0 && (temp != null))
+        if ((DefaultThemeData != null) && (DefaultThemeData.stickerDataList != null) && DefaultThemeData.stickerDataList.Length > 0 && (ownedStickers != null))
         {
             foreach (StickerData checkSticker in DefaultThemeData.stickerDataList)
             {
-                foreach (string sticker in temp)
+                foreach (string sticker in ownedStickers)
                 {
                     if (sticker == checkSticker.BundleName)
                     {
@@ -239,10 +239,10 @@ public class StickerList
         sInfo.StickerName = CompleteStickerName;
         sInfo.IsNew = IsNew ? 1 : 0;
         sInfo.Position = Vector3.zero;
-        string[] temp = CompleteStickerName.Split(new char[] { '/' });
+        string[] nameParts = CompleteStickerName.Split(new char[] { '/' });
         // Fewer than two slashes throws IndexOutOfRangeException here after the sticker has
         // already been added to the page.
-        AddToBundleList(temp[0] + "/" + temp[1]);
+        AddToBundleList(nameParts[0] + "/" + nameParts[1]);
     }
 
     /// <summary>
@@ -263,8 +263,8 @@ public class StickerList
         sInfo.StickerName = CompleteStickerName;
         sInfo.IsNew = 0;
         sInfo.Position = position;
-        string[] temp = CompleteStickerName.Split(new char[] { '/' });
-        AddToBundleList(temp[0] + "/" + temp[1]);
+        string[] nameParts = CompleteStickerName.Split(new char[] { '/' });
+        AddToBundleList(nameParts[0] + "/" + nameParts[1]);
     }
 
     /// <summary>
@@ -383,9 +383,9 @@ public class StickerList
         mPairData.SetValue(mXMLKeyName + "Count", splitCount.ToString());
         for (int i = 0; i < splitCount; i++)
         {
-            string temp = ((i == splitCount - 1) ? xml.Substring(i * mMaxCharsPerPair, xml.Length - i * mMaxCharsPerPair) : xml.Substring(i * mMaxCharsPerPair, mMaxCharsPerPair));
-            UtDebug.Log("Split:" + i + " |" + temp);
-            mPairData.SetValue(mXMLKeyName + i, temp);
+            string chunk = ((i == splitCount - 1) ? xml.Substring(i * mMaxCharsPerPair, xml.Length - i * mMaxCharsPerPair) : xml.Substring(i * mMaxCharsPerPair, mMaxCharsPerPair));
+            UtDebug.Log("Split:" + i + " |" + chunk);
+            mPairData.SetValue(mXMLKeyName + i, chunk);
         }
         PairData.Save(mPairDataID);
     }

@@ -278,9 +278,9 @@ public class StickerPage : MonoBehaviour
                     UiItemUserData UserData = mStickers[index].uiItem.GetUserData();
                     if (UserData != null)
                     {
-                        StickerItemData mUserData = (StickerItemData)UserData;
-                        StickerList.RemoveSticker((StickerPageName)mStickerPageNum, mUserData._BundleName);
-                        StickerList.AddSticker(StickerPageName.INVENTORY, mUserData._BundleName, false);
+                        StickerItemData stickerItemData = (StickerItemData)UserData;
+                        StickerList.RemoveSticker((StickerPageName)mStickerPageNum, stickerItemData._BundleName);
+                        StickerList.AddSticker(StickerPageName.INVENTORY, stickerItemData._BundleName, false);
                     }
                     else
                     {
@@ -382,11 +382,11 @@ public class StickerPage : MonoBehaviour
         UiItemUserData UserData = Sticker.GetUserData();
         if (UserData != null)
         {
-            StickerItemData mUserData = (StickerItemData)UserData;
+            StickerItemData stickerItemData = (StickerItemData)UserData;
             // Saves the sticker to this page and takes it out of the inventory, the reverse of a
             // pick-up.
-            StickerList.AddSticker((StickerPageName)mStickerPageNum, mUserData._BundleName, pastedSticker.position);
-            StickerList.RemoveSticker(StickerPageName.INVENTORY, mUserData._BundleName);
+            StickerList.AddSticker((StickerPageName)mStickerPageNum, stickerItemData._BundleName, pastedSticker.position);
+            StickerList.RemoveSticker(StickerPageName.INVENTORY, stickerItemData._BundleName);
         }
         else
         {

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 
-// Issue 8: the sticker book (level Stickers): pages, themes, placing stickers, photo backgrounds, the album.
+// The sticker book (level Stickers): pages, themes, placing stickers, photo backgrounds, the album.
 public class StickerTests
 {
 	static readonly string[] Open = { "wait 6", "click BtnSticker", "wait 3" };
