@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Issue 4: Play, register, log in, play as a guest, and pick a child.
+// Play, register, log in, play as a guest, and pick a child.
 public class AccountTests
 {
 	const string Parent = "{\"Accounts\":[{\"UserID\":\"p1\",\"UserName\":\"dad@example.com\",\"Password\":\"secret1\"}"

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 2: starting the game.
+// Starting the game.
 public class StartTests
 {
 	[Fact]

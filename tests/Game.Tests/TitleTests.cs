@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 3: the title screen.
+// The title screen.
 public class TitleTests
 {
 	static int Count(string output, string text)

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 3: the UI framework's input rules, seen through the host.
+// The UI framework's input rules, seen through the host.
 public class UiFrameworkTests
 {
 	[Fact]
