@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the full-version store, the gem store and more games.
+// The full-version store, the gem store and more games.
 public class StoreTests
 {
 	const string Gems500 = "{\"PairData54321\": \"<PairData><Pair Key=\\\"GEMCOUNT\\\">500</Pair></PairData>\"}";
