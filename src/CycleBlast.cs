@@ -18,21 +18,21 @@ public class CycleBlast : CycleProjectile
 	public override void OnTriggerEnter( Collider c )
 	{
     // Looks up the obstacle on the root, so hits on child colliders count.
-    CycleObstacle lCOb = c.transform.root.gameObject.GetComponent<CycleObstacle>();
+    CycleObstacle lObstacle = c.transform.root.gameObject.GetComponent<CycleObstacle>();
     // Check if it is Obstacle
-		if( lCOb != null && lCOb._HitPoints > 0 )
+		if( lObstacle != null && lObstacle._HitPoints > 0 )
 		{	
 			// Impact Effect
  			if( _CollideEffect )
 			  Instantiate( _CollideEffect, c.transform.position, c.transform.rotation );
 
 			// Score Particle Effect			
-			CycleGameManager.pInstance._HUDObject.SendMessage( "AddScore", lCOb._Points );		
+			CycleGameManager.pInstance._HUDObject.SendMessage( "AddScore", lObstacle._Points );		
 			// Floating score text is optional; the score is added either way.
 			if( _PointText != null )
 			{							
 				GameObject lPointText = (GameObject) Instantiate( _PointText, c.transform.position, Quaternion.identity);
-				lPointText.GetComponent<TextMesh>().text = "+"+lCOb._Points;
+				lPointText.GetComponent<TextMesh>().text = "+"+lObstacle._Points;
 			}
 			
 			// Destroys only the collider's object, which may be a child, not the root obstacle.
