@@ -180,8 +180,7 @@ public class UiStickers : UiInterface, ITouchCallback
 
 			if (File.Exists(completePath)) 
 			{
-				// The custom photo exists, so the texture
-				// then loads asynchronously through OnTextureLoaded.
+				// The custom photo exists; its texture then loads asynchronously through OnTextureLoaded.
 				loadedCustom = true;
 				UtDebug.Log("image loaded = " + completePath);
 				StartCoroutine(KAEtceteraWrapper.textureFromFileAtPath(completePath, OnTextureLoaded, null));
